@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Does nothing with every log call, so logging is switched off.
+/// </summary>
+public class GAEmptyLogger : IGALogger {
+
+	public GAEmptyLogger () {}
+	public void log( string data ) {}
+	public void logStartRequest( string url ) {}
+	public void logSuccessfulRequest( string url ) {}
+	public void logFailedRequest( string url , string error ) {}
+}

@@ -1,0 +1,45 @@
+using UnityEngine; 
+
+public static class GUIHelper 
+{ 
+    public static Rect Inset(this Rect rect, float padding) 
+    { 
+        return new Rect(rect.x + padding, rect.y + padding, rect.width - padding * 2, rect.height - padding * 2); 
+    } 
+
+    public static Rect Inset(this Rect rect, float left, float top, float right, float bottom) 
+    { 
+        Rect newrect = new Rect(rect.x + left, rect.y + top, rect.width - left - right, rect.height - top - bottom); 
+        return newrect; 
+    } 
+
+    public static Rect Resize(this Rect rect, float anchorX, float anchorY, float width, float height) 
+    { 
+        float x = rect.x + rect.width * anchorX; 
+        float y = rect.y + rect.height * anchorY; 
+        return new Rect(x - width * anchorX, y - height * anchorY, width, height); 
+    } 
+
+    public static Rect Scale(this Rect rect, float anchorX, float anchorY, float scaleX, float scaleY) 
+    { 
+        return rect.Resize(anchorX, anchorY, rect.width * scaleX, rect.height * scaleY); 
+    } 
+
+    public static Rect Scale(this Rect rect, float scale) 
+    { 
+        return rect.Scale(scale, scale); 
+    } 
+
+    public static Rect Scale(this Rect rect, float scaleX, float scaleY) 
+    { 
+        return new Rect(rect.x * scaleX, rect.y * scaleY, rect.width * scaleX, rect.height * scaleY); 
+    } 
+
+    public static Vector2 Truncate(this Vector2 v, float maxX, float maxY) 
+    { 
+        float a = Mathf.Abs(v.x / maxX); 
+        float b = Mathf.Abs(v.y / maxY); 
+        if (Mathf.Abs(a) > Mathf.Abs(b)) return v / a; 
+        return v / b; 
+    } 
+} 

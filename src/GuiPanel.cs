@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; its methods are empty.
+/// </summary>
+public class GuiPanel : MonoBehaviour
+{
+
+    // Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+    // Update is called once per frame
+	void Update ()
+    {
+	    
+	}
+}

@@ -1,0 +1,19 @@
+ using System; 
+using UnityEngine; 
+
+public static class Mathx 
+{ 
+    public static float Berrier(float value, float barier) 
+    { 
+        if (value > barier) return value - barier; 
+        if (value < -barier) return value + barier; 
+        return 0f; 
+    } 
+
+    public static int RandomSign { 
+        get { 
+            if (UnityEngine.Random.Range(-999, 1000) > 0) return 1; 
+            return -1; 
+        } 
+    } 
+} 
