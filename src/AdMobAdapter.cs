@@ -12,6 +12,8 @@ public class AdMobAdapter : MonoBehaviour
 
 	protected void Start()
 	{
+		StartCoroutine(refresh());
+		StartCoroutine(checkBilling());
 	}
 	
 	
@@ -44,5 +46,6 @@ public class AdMobAdapter : MonoBehaviour
 	
 	public static void hideBanner (bool hide)
 	{
+		AdMobAndroid.hideBanner (hide);
 	}
 }

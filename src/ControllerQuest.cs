@@ -21,7 +21,7 @@ public class ControllerQuest : GuiControllerState {
 			gui = completedGui;
 			Game.sharedGame.PlayMusic(quest.completeMusic);
 			
-		} else if (quest.state == Quest.State.Normal) {
+		} else if (quest.state == Quest.State.None) {
 			print("Quest State Normal");
 			gui = descriptionGui;
 			Game.sharedGame.PlayMusic(quest.descriptionMusic);
@@ -54,7 +54,7 @@ public class ControllerQuest : GuiControllerState {
        		drawSlide(bounds, quest.descriptionSlide, quest.description);
 	       if (GUI.Button(bounds.Resize(1, 0, 200, 200), textureYes)) {
 			   PlayTap();
-		       quest.Accept(controller);
+		       quest.Accept();
 			   // Accepting the quest saves at once, so the choice holds even if the game stops
 			   // before the next save.
 			   controller.Save();
@@ -114,7 +114,7 @@ public class ControllerQuest : GuiControllerState {
 			GUILayout.FlexibleSpace();
             if (GUILayout.Button(textureYes, GUILayout.Width(200))) {
 				PlayTap();
-                quest.Accept(controller);
+                quest.Accept();
 				controller.Save();
             	exit();
                 // Return right after exit() so no more of this quest's layout is drawn this frame;

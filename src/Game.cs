@@ -207,6 +207,33 @@ public class Game : MonoBehaviour
     {
     }
 
+    public void PlayMusic(AudioClip clip)
+    {
+        global::Music.PlayMusic(clip);
+    }
+
+    public static bool Music
+    {
+        get { return global::Music.Enabled; }
+        set { global::Music.Enabled = value; }
+    }
+
+    public static bool Effects
+    {
+        get { return Sfx.Enabled; }
+        set { Sfx.Enabled = value; }
+    }
+
+    public static void PlayClipAtPoint(AudioClip clip, Vector3 point)
+    {
+        Sfx.PlayClipAtPoint(clip, point);
+    }
+
+    public static bool IsFullVersion()
+    {
+        return !isDemo;
+    }
+
     public bool anyItemPurchase 
     {
         get { return PlayerPrefs.GetString("ANY_ITEM_PURCHASE") == SystemInfo.deviceUniqueIdentifier + "ITEMP"; }

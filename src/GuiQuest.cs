@@ -35,7 +35,7 @@ public class GuiQuest : MonoBehaviour {
     Quest quest = Controller.sharedController.quest;
     title.text = quest.title;
     Google.analytics.logPageView("Quest " + quest.title);
-    // A state other than Failed, Completed or Init leaves the labels, avatar and OK action as they
+    // A state other than Failed, Completed or None leaves the labels, avatar and OK action as they
     // were from the previous activation.
     if(quest.state == Quest.State.Failed) {
       ok.functionName = "Reset";
@@ -58,7 +58,7 @@ public class GuiQuest : MonoBehaviour {
       setSlide(quest.completeSlide);
       description.text = quest.completeMessage;
       Music.PlayMusic(quest.completeMusic);
-    } else if(quest.state == Quest.State.Init) {
+    } else if(quest.state == Quest.State.None) {
       ok.functionName = "Accept";
       if(quest.actor) {
         avatar.material.mainTexture = quest.actor;

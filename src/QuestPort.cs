@@ -14,7 +14,7 @@ public class QuestPort : MonoBehaviour {
 		// Offers the quest only when it has not been taken yet.
 		if(quest.state == Quest.State.None){
 			Controller.sharedController.quest = quest;
-			Messenger<Controller>.Invoke("ControllerQuest", Controller.sharedController);
+			Controller.sharedController.SetState("Quest");
 		}
 	}
 }

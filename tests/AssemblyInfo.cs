@@ -1,0 +1,4 @@
+global using Assert = Xunit.Assert;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

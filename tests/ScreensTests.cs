@@ -1,0 +1,309 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Screens;
+
+// The screens front-end (MainMenu, the Controller states, SailGui) played through the host, one job a test.
+public class ScreensTests
+{
+	static Host menu()
+	{
+		Engine.Reset();
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "screens-tests.prefs"));
+		PlayerPrefs.DeleteAll();
+		return new Host("screens");
+	}
+
+	static Controller c { get { return Controller.sharedController; } }
+
+	static T find<T>() where T : UnityEngine.Object
+	{
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	// A new game on slot 1 at normal difficulty, sailing.
+	static Host newGame()
+	{
+		Host h = menu();
+		h.Do("click Play");
+		h.Do("click #1");
+		h.Do("click Normal");
+		return h;
+	}
+
+	// Past the opening fight: the player has the sloop and $5,000.
+	static Host afterOpening()
+	{
+		Host h = newGame();
+		h.Do("wait 3");
+		h.Do("click textureYes");
+		c.ship.Crush();
+		h.Do("wait 4");
+		h.Do("click textureYes");
+		return h;
+	}
+
+	static string sailTo(Host h, float x, float z, float heading)
+	{
+		c.ship.GetType().GetField("portAccepted", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c.ship, 0f);
+		c.ship.transform.position = new Vector3(x, 0, z);
+		c.ship.transform.rotation = Quaternion.Euler(0, heading, 0);
+		return h.Do("wait 3");
+	}
+
+	static Host inPort()
+	{
+		Host h = afterOpening();
+		Assert.Contains("label Northport", sailTo(h, 0, 285, 0));
+		return h;
+	}
+
+	[Fact]
+	public void PlayShowsTheSlotsAndBack()
+	{
+		Host h = menu();
+		Assert.Contains("button #1 Play", h.Screen);
+		string s = h.Do("click Play");
+		Assert.Contains("button #9 Back", s);
+		Assert.Contains("button #1 Play", h.Do("click Back"));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void PickASlotAndChooseTheDifficulty()
+	{
+		Host h = menu();
+		h.Do("click Play");
+		string s = h.Do("click #2");
+		Assert.Contains("scene Sail", s);
+		Assert.Contains("button #3 Hard", s);
+		Assert.Equal(2, Game.sharedGame.slot);
+		s = h.Do("click Hard");
+		Assert.Equal(2, c.difficult);
+		Assert.DoesNotContain("Hard", s);
+		Assert.Contains("hud bar lifeBar", s);
+		Assert.StartsWith("Level 1", Game.GetSlotTitle(2));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void DeleteASlot()
+	{
+		newGame();
+		Host h = menu();
+		Game.SetSlotTitle(1, "Level 1  $ 5,000");
+		Game.SetSlotData(1, "{}");
+		Assert.Contains("button #1 Level 1", h.Do("click Play"));
+		h.Do("click #2");
+		Assert.Contains("Do you really want to delete a saved game?", h.Do("click textureNo"));
+		h.Do("click #2");
+		string s = h.Do("click textureYes");
+		Assert.DoesNotContain("Level 1", s);
+		Assert.True(string.IsNullOrEmpty(Game.GetSlotData(1)));
+	}
+
+	[Fact]
+	public void OptionsSwitchMusicEffectsAndControl()
+	{
+		Host h = menu();
+		Game.UseWheel = false;
+		string s = h.Do("click Options");
+		Assert.Contains("button #3 Tilt", s);
+		h.Do("click #1");
+		Assert.False(Game.Music);
+		h.Do("click #2");
+		Assert.False(Game.Effects);
+		s = h.Do("click Tilt");
+		Assert.True(Game.UseWheel);
+		Assert.Contains("button #1 OFF", s);
+		Assert.Contains("button #3 Wheel", s);
+		h.Do("click #1");
+		Assert.True(Game.Music);
+		Assert.Contains("button #1 Play", h.Do("click textureExit"));
+	}
+
+	[Fact]
+	public void SailWithTheArrowKeys()
+	{
+		Host h = afterOpening();
+		h.Do("wait 2");
+		Vector3 p = c.ship.transform.position;
+		h.Do("hold RightArrow");
+		h.Do("wait 2");
+		h.Do("release RightArrow");
+		h.Do("hold UpArrow");
+		h.Do("release UpArrow");
+		Assert.InRange(c.ship.transform.eulerAngles.y, 10, 180);
+		Assert.True((c.ship.transform.position - p).magnitude > 1);
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void FireWithSpaceAndTheKeypad()
+	{
+		Host h = afterOpening();
+		c.hold.SetCount(Good.Knippel, 2);
+		c.hold.SetCount(Good.Carcass, 2);
+		c.hold.SetCount(Good.Bomb, 2);
+		h.Do("key Space");
+		Assert.NotNull(find<Kernel>());
+		Assert.Contains("hud sector fireSector", h.Screen);
+		h.Do("wait 8");
+		h.Do("key Keypad1");
+		Assert.Equal(1, c.hold.GetCount(Good.Knippel));
+		Assert.NotNull(find<Knippel>());
+		h.Do("wait 8");
+		h.Do("key Keypad2");
+		Assert.Equal(1, c.hold.GetCount(Good.Carcass));
+		h.Do("wait 8");
+		h.Do("key Keypad3");
+		Assert.Equal(1, c.hold.GetCount(Good.Bomb));
+		Assert.Contains("hud text 1", h.Do("wait 1"));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void TouchTheHudFireWheelAndCompass()
+	{
+		Host h = menu();
+		Game.UseWheel = true;
+		h.Do("click Play");
+		h.Do("click #1");
+		h.Do("click Normal");
+		h.Do("wait 3");
+		h.Do("click textureYes");
+		h.Do("touch fire");
+		Assert.NotNull(find<Kernel>());
+		SailGui hud = find<SailGui>();
+		Quaternion r = hud.wheel.rotation;
+		Vector3 p = hud.guiCamera.WorldToScreenPoint(hud.wheelObj.position + new Vector3(0.6f, 0, 0.4f));
+		h.Do(FormattableString.Invariant($"touch {p.x} {p.y}"));
+		Assert.NotEqual(r, hud.wheel.rotation);
+		Assert.Contains("button #1 mapIcon", h.Do("touch compass"));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void TabOpensMapJournalHoldAndSkills()
+	{
+		Host h = afterOpening();
+		c.hold.SetCount(Good.Rum, 20);
+		string s = h.Do("key Tab");
+		Assert.Contains("image shipIcon", s);
+		Assert.True(Time.timeScale < 0.01f);
+		Assert.Contains("button #2 A letter for Eastport", h.Do("click journalTexture"));
+		s = h.Do("click holdTexture");
+		Assert.Contains("label Hold: 20/100", s);
+		h.Do("click textureDown");
+		Assert.Equal(10, c.hold.GetCount(Good.Rum));
+		s = h.Do("click skillsTexture");
+		Assert.Contains("label Points: " + c.skillPoints, s);
+		Assert.True(c.skillPoints > 0);
+		h.Do("click #1");
+		Assert.Equal(1, c.GetSkill(Skills.Agility));
+		h.Do("click textureSetSail");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void EnterAPortAndTrade()
+	{
+		Host h = inPort();
+		h.Do("click textureMarket");
+		h.Do("click #1");
+		string s = h.Do("click textureYes");
+		Assert.Equal(10, c.hold.GetCount(Good.Sugar));
+		Assert.Equal(4700, c.moneys);
+		Assert.Contains("label $ 4700", s);
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void ShipyardRepairs()
+	{
+		Host h = inPort();
+		c.ship.damage = 50;
+		h.Do("click textureShipyard");
+		Assert.Contains("Do you want to repair the ship for $ 1000?", h.Do("click textureRepair"));
+		Assert.Contains("Your ship repaired!", h.Do("click textureYes"));
+		Assert.Equal(4000, c.moneys);
+		Assert.True(c.ship.damage < 50);
+		Assert.Contains("button #1 textureUpgrade", h.Do("click textureYes"));
+	}
+
+	[Fact]
+	public void UpgradeTheCannons()
+	{
+		Host h = inPort();
+		h.Do("click textureShipyard");
+		h.Do("click textureUpgrade");
+		h.Do("click textureCannon");
+		Assert.Equal(1, c.ship.levelCannon);
+		Assert.Equal(5000 - 625, c.moneys);
+		Assert.Contains("button #1 textureUpgrade", h.Do("click textureExit"));
+	}
+
+	[Fact]
+	public void BuyAShip()
+	{
+		Host h = inPort();
+		c.moneys = 100000;
+		h.Do("click textureShipyard");
+		Assert.Contains("label Boat", h.Do("click textureBuy"));
+		Assert.Contains("label Brig", h.Do("click textureNext"));
+		h.Do("click textureBuy");
+		Assert.Contains("You can not control this ship, yet...", h.Screen);
+		h.Do("click textureYes");
+		h.Do("click texturePrev");
+		h.Do("click textureBuy");
+		string s = h.Do("click textureYes");
+		Assert.Equal(90000, c.moneys);
+		Assert.Contains("ship Sloop", s);
+	}
+
+	[Fact]
+	public void HelpShowsItsImagesAndTexts()
+	{
+		Host h = inPort();
+		string s = h.Do("click textureInfo");
+		Assert.Contains("image images3", s);
+		Assert.Contains("label Steer with the arrow keys", s);
+		Assert.Contains("label Northport", h.Do("click textureExit"));
+	}
+
+	[Fact]
+	public void TakeAndFinishAQuest()
+	{
+		Host h = afterOpening();
+		Assert.Contains("A letter for Eastport", sailTo(h, 0, 250, 0));
+		h.Do("click textureYes");
+		SailQuest letter = c.GetComponentsInChildren<SailQuest>().First();
+		Assert.Equal(Quest.State.Active, letter.state);
+		int points = c.points;
+		Assert.Contains("The letter is delivered", sailTo(h, 380, 300, 90));
+		string s = h.Do("click textureYes");
+		Assert.Equal(points + 50, c.points);
+		Assert.Contains("label Eastport", s);
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void DieAndComeBack()
+	{
+		Host h = afterOpening();
+		h.Do("wait 1");
+		c.ship.Crush();
+		string s = h.Do("wait 2");
+		Assert.Contains("label You died...", s);
+		s = h.Do("click textureYes");
+		Assert.Contains("scene Sail", s);
+		Assert.Contains("ship Sloop", h.Do("wait 1"));
+		Assert.Contains("hud bar lifeBar 100%", h.Screen);
+		Assert.Equal(0, Engine.errors);
+	}
+}
