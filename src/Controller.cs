@@ -198,7 +198,7 @@ public class Controller : MonoBehaviour {
 
 	bool upgrade(ref int value) {
 		int price = GetUpgradePrice(value);
-		if (false || moneys < price) {
+		if (value >= MAX_UPGRADE || moneys < price) {
 			return false;
 		}
 		moneys -= price;

@@ -9,6 +9,8 @@ public static partial class Scenes
 {
 	const string moreGamesUrl = "https://example.com/more-games";
 	const string rateUrl = "https://example.com/rate";
+	// The player's ships carry a hull collider on their own layer, the only one that quest offers see.
+	const int hullLayer = 11, offerLayer = 16;
 
 	// Set by Register for the Sail scene builder (and the screens front-end).
 	static GameObject controllerObject;
@@ -23,7 +25,7 @@ public static partial class Scenes
 	static Garbage[] garbages;
 	static QuestPointer pointer;
 	static ParticleEmitter smoke;
-	static GameObject explosion;
+	static GameObject explosion, splash;
 
 	static partial void buildScreensMenu();
 	static partial void addScreens(GameObject controller);
@@ -31,6 +33,11 @@ public static partial class Scenes
 	public static void Register(string list)
 	{
 		bool screens = list == "screens";
+		for (int i = 0; i < 32; i++)
+		{
+			Physics.IgnoreLayerCollision(hullLayer, i, i != offerLayer);
+			Physics.IgnoreLayerCollision(offerLayer, i, i != hullLayer);
+		}
 		prefabs();
 		if (screens) Engine.RegisterScene(0, "MainMenu", () => buildScreensMenu());
 		else Engine.RegisterScene(0, "MainMenu", menu);
@@ -97,7 +104,7 @@ public static partial class Scenes
 		return go;
 	}
 
-	// A one-shot effect: emits once and removes itself.
+	// A one-shot effect: an emitter that removes itself once started.
 	static GameObject fx(string name)
 	{
 		GameObject go = Engine.Prefab(name);
@@ -148,7 +155,16 @@ public static partial class Scenes
 			ship(d + "Frigate", 500, 1.7f, 250, 4, 20, 80000, 4),
 			ship(d + "Galleon", 800, 1.4f, 500, 6, 25, 200000, 6),
 		};
-		if (ai) foreach (Ship s in a) s.gameObject.AddComponent<ShipAI>();
+		foreach (Ship s in a)
+		{
+			if (ai) s.gameObject.AddComponent<ShipAI>();
+			else
+			{
+				GameObject hull = obj("Hull", s.gameObject);
+				hull.layer = hullLayer;
+				hull.AddComponent<SphereCollider>().radius = 2;
+			}
+		}
 		return a;
 	}
 
@@ -160,6 +176,7 @@ public static partial class Scenes
 		smoke.minEmission = 2;
 		smoke.maxEmission = 4;
 		explosion = fx("Explosion");
+		splash = fx("WaterSplash");
 		fleet = new Dictionary<string, Ship>();
 		foreach (Ship s in ships(false)) fleet[s.title] = s;
 		aiFleet = ships(true);
@@ -171,7 +188,7 @@ public static partial class Scenes
 		charge.explosionSource = explosion;
 		charge.power = 150;
 
-		string[] names = { "Island1", "Island2", "Reef", "Island4", "Island5" };
+		string[] names = { "North Isle", "East Isle", "South Isle", "West Isle", "Reef", "Cape", "Guild Isle", "Lighthouse" };
 		islands = new GameObject[names.Length];
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -216,20 +233,21 @@ public static partial class Scenes
 		return q;
 	}
 
-	// Islands: x, z, radius. The first two hold Northport and Eastport.
-	static readonly float[] isles = { 0, 340, 30, 440, 300, 30, -200, 370, 20, 200, -300, 40, -350, -150, 35 };
+	// Islands: x, z, radius; the first four hold the ports (x, z): Northport, Eastport, Southport and Westport.
+	static readonly float[] isles = { 0, 340, 30, 440, 300, 30, 200, -340, 40, -390, -150, 35, -200, 370, 20, -300, 40, 25, 300, 150, 20, 120, 120, 15 };
+	static readonly float[] ports = { 0, 300, 400, 300, 200, -290, -345, -150 };
 
-	// Where the quest is offered: a trigger the ship enters; at a port, the island's shore, reached on docking.
-	static T offer<T>(T q, int port) where T : Quest
+	// A quest is offered where the player's ship enters a trigger: a port (with the port's own), an island's shore, a point at sea.
+	static T offer<T>(T q, int isle) where T : Quest
 	{
-		return offer(q, isles[port * 3], isles[port * 3 + 1], isles[port * 3 + 2] + 8);
+		return isle < 4 ? offer(q, ports[isle * 2], ports[isle * 2 + 1], 20) : offer(q, isles[isle * 3], isles[isle * 3 + 1], isles[isle * 3 + 2] + 8);
 	}
 
 	static T offer<T>(T q, float x, float z, float radius) where T : Quest
 	{
 		GameObject go = obj("QuestPort", q.gameObject);
 		go.transform.position = new Vector3(x, 0, z);
-		go.layer = World.PORT_LAYER;
+		go.layer = offerLayer;
 		go.AddComponent<QuestPort>();
 		SphereCollider c = go.AddComponent<SphereCollider>();
 		c.isTrigger = true;
@@ -244,68 +262,57 @@ public static partial class Scenes
 		return q;
 	}
 
+	static DeliveryQuest delivery(GameObject parent, string name, Good good, float x, float z, string port)
+	{
+		DeliveryQuest q = quest<DeliveryQuest>(name, parent, x, z, good + " for " + port, port + " has run out of " + good + ".",
+			"Bring 20 " + good + " to the " + port + " pier.", 150, "The " + good + " is delivered.");
+		q.good = good;
+		q.goodCount = 20;
+		q.crateSource = vis("DeliveryCrate").AddComponent<DeliveryQuestCrate>();
+		return q;
+	}
+
 	static void questPrefabs(Func<string, Ship> ai, Ship fireship)
 	{
-		var list = new List<Quest>();
 		FirstBattleQuest first = battle(quest<FirstBattleQuest>("FirstBattle", null, 0, 0, "The first battle",
 			"Pirates have cornered your frigate. Beat them off!", "Sink the pirate ships.", 100,
 			"The battle is over. The frigate goes back to the navy; you get a sloop and $5,000 to make your own fortune at sea."),
 			60, ai("Sloop"), ai("Sloop"), null, ai("Brig"));
 		first.respawnShip = fleet["Sloop"];
 		first.respawnPoint = obj("RespawnPoint", first.gameObject, 0, 0, 150).transform;
-		list.Add(offer(first, 0, 0, 6));
-
 		SailQuest letter = quest<SailQuest>("Letter", null, 400, 300, "A letter for Eastport",
 			"The harbour master of Northport needs a letter carried to Eastport.", "Sail to Eastport.", 50,
 			"The letter is delivered. The harbour master of Eastport thanks you.");
 		letter.portName = "Eastport";
-		list.Add(offer(letter, 0));
-		list.Add(offer(quest<SailToQuest>("Reef", null, -200, 330, "The western reef",
-			"Fishermen talk of a reef to the west of Northport. Find it and chart it.", "Sail to the reef.", 80,
-			"The reef is charted."), 0));
 		EscortQuest escort = quest<EscortQuest>("Escort", null, 0, 240, "Escort the merchant",
 			"A merchant brig asks for your protection on the way to Northport.", "Bring the brig to Northport.", 200,
 			"The merchant is safe in Northport.", "The merchant brig was sunk.");
 		escort.escortSource = ai("Brig");
-		list.Add(offer(escort, 1));
-		DeliveryQuest sugar = quest<DeliveryQuest>("Sugar", null, 403, 300, "Sugar for Eastport",
-			"Eastport's bakers have run out of sugar.", "Bring 20 sugar to the Eastport pier.", 150,
-			"The sugar is delivered.");
-		sugar.good = Good.Sugar;
-		sugar.goodCount = 20;
-		sugar.crateSource = vis("DeliveryCrate").AddComponent<DeliveryQuestCrate>();
-		list.Add(offer(sugar, 0));
-
-		list.Add(offer(battle(quest<BattleQuest>("Pirates", null, -250, 100, "Pirates at the cape",
-			"Pirates shelter under a tower on the western cape.", "Sink the pirates.", 300,
-			"The cape is free of pirates."), 60, ai("Corsair"), fireship, null, ai("Brig")), 1));
 		DestroyQuest corsair = battle(quest<DestroyQuest>("Corsair", null, 250, -150, "Hunt the corsair",
-			"A corsair preys on ships south of Eastport.", "Sink the corsair.", 250, "The corsair is sunk."), 60);
+			"A corsair preys on ships north of Southport.", "Sink the corsair.", 250, "The corsair is sunk."), 60);
 		corsair.destroySource = ai("Corsair");
-		list.Add(offer(corsair, 1));
 		ProtectQuest fishers = battle(quest<ProtectQuest>("Fishers", null, -100, -250, "Protect the fishers",
-			"Raiders attack the fishing boats in the south.", "Drive off the raiders.", 200,
+			"Raiders attack the fishing boats east of Westport.", "Drive off the raiders.", 200,
 			"The fishers are safe.", "The fishing boat was sunk."), 60, ai("Sloop"), ai("Sloop"));
 		fishers.protectSource = ai("Boat");
-		list.Add(offer(fishers, 1));
-
-		FolderQuest guild = quest<FolderQuest>("Guild", null, 100, 100, "The cartographers' guild",
-			"The guild pays for charts of two shoals.", "Chart both shoals.", 300, "The guild has its charts.");
-		add<QuestSequence>(guild.gameObject).defaultTitle = "Shoals";
-		offer(guild, 1);
-		Func<GameObject, Quest>[] shoals = {
-			p => offer(quest<SailToQuest>("EastShoal", p, 250, 150, "The eastern shoal", "Chart the shoal east of here.",
-				"Sail to the eastern shoal.", 60, "The eastern shoal is charted."), 1),
-			p => offer(quest<SailToQuest>("WestShoal", p, -150, 200, "The western shoal", "Chart the shoal west of Northport.",
-				"Sail to the western shoal.", 60, "The western shoal is charted."), 1),
-		};
-		foreach (var s in shoals)
+		FolderQuest guild = quest<FolderQuest>("Guild", null, 300, 150, "The merchants' guild",
+			"The guild has two cargoes waiting for a captain.", "Deliver both cargoes.", 300, "The guild pays you well.");
+		guild.gameObject.AddComponent<QuestSequence>().defaultTitle = "Cargoes";
+		foreach (GameObject p in new[] { null, guild.gameObject })
 		{
-			s(null);
-			s(guild.gameObject);
+			delivery(p, "Sugar", Good.Sugar, 403, 300, "Eastport");
+			delivery(p, "Rum", Good.Rum, 0, 303, "Northport");
 		}
-		list.Add(guild);
-		quests = list.ConvertAll(q => q.gameObject).ToArray();
+		Quest[] list = {
+			offer(first, 0, 0, 6), offer(letter, 0), offer(escort, 1), offer(corsair, 2), offer(fishers, 3),
+			offer(quest<SailToQuest>("Reef", null, -200, 330, "The western reef", "The lighthouse keeper asks you to chart the reef west of Northport.",
+				"Sail to the reef.", 80, "The reef is charted."), 7),
+			offer(battle(quest<BattleQuest>("Pirates", null, -250, 100, "Pirates at the cape",
+				"Pirates shelter under a tower on the western cape.", "Sink the pirates.", 300, "The cape is free of pirates."),
+				60, ai("Corsair"), fireship, null, ai("Brig")), 5),
+			offer(guild, 6),
+		};
+		quests = Array.ConvertAll(list, q => q.gameObject);
 	}
 
 	static UILabel label(string name, GameObject parent, string text = "")
@@ -623,16 +630,16 @@ public static partial class Scenes
 		return it;
 	}
 
-	static Port town(string title, float x, float z, float heading, params string[] sold)
+	static Port town(string title, int i, float heading, params string[] sold)
 	{
-		GameObject t = obj("Town " + title, null, x, 0, z);
+		GameObject t = obj("Town " + title, null, ports[i * 2], 0, ports[i * 2 + 1]);
 		t.transform.rotation = Quaternion.Euler(0, heading, 0);
 		Port port = add<Port>(vis(title, t));
 		port.title = title;
 		SphereCollider c = port.gameObject.AddComponent<SphereCollider>();
 		c.isTrigger = true;
 		c.radius = 20;
-		for (int i = 0; i < sold.Length; i++) obj("ShipFake", t, i * 12 - 12, 0, 8).AddComponent<ShipFake>().shipSource = fleet[sold[i]];
+		for (int k = 0; k < sold.Length; k++) obj("ShipFake", t, k * 12 - 12, 0, 8).AddComponent<ShipFake>().shipSource = fleet[sold[k]];
 		return port;
 	}
 
@@ -692,7 +699,7 @@ public static partial class Scenes
 		world.wavesMaterial = water.GetComponent<Renderer>().sharedMaterial;
 		water.AddComponent<BoxCollider>().size = new Vector3(1000, 0.1f, 1000);
 		world.water = water.AddComponent<Water>();
-		world.water.explosionSource = fx("WaterSplash");
+		world.water.explosionSource = splash;
 		world.cannon = obj("Cannon", w).AddComponent<Cannon>();
 		world.splash = obj("Splash", w).AddComponent<ParticleEmitter>();
 		world.boom = obj("Boom", w).AddComponent<ParticleEmitter>();
@@ -704,8 +711,10 @@ public static partial class Scenes
 		rc.folderName = "IslandRefs";
 		rc.colliderRadius = 50;
 		for (int i = 0; i < islands.Length; i++) live(islands[i], rc.gameObject, isles[i * 3], isles[i * 3 + 1]);
-		town("Northport", 0, 300, 180, "Boat", "Sloop", "Brig", "Corsair");
-		town("Eastport", 400, 300, -90, "Frigate", "Galleon");
+		town("Northport", 0, 180, "Boat", "Sloop", "Brig");
+		town("Eastport", 1, -90, "Corsair", "Frigate", "Galleon");
+		town("Southport", 2, 0, "Brig");
+		town("Westport", 3, 90, "Sloop");
 
 		GameObject co = controllerObject = obj("Controller");
 		co.AddComponent<Hold>();

@@ -1,16 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-namespace Tests
+namespace GameTests
 {
     using Assert = Xunit.Assert;
 
     public class ControllerTests
     {
         static Ship shipPrefab;
+        static List<string> heard = new List<string>();
+
+        static ControllerTests()
+        {
+            foreach (string state in new[] { "Sail", "Port", "Quest", "Fail", "SelectDifficult" })
+                Messenger<Controller>.AddListener("Controller" + state, c => heard.Add(state));
+        }
 
         // A Sail-like scene: camera, the Controller with its Hold (states first, as a scene holds them),
         // the player's ship and a folder quest of two parts as children. Prefabs are registered under
@@ -19,6 +27,7 @@ namespace Tests
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "controller-tests.prefs"));
             Engine.Reset();
+            heard.Clear();
             GameObject game = Engine.Prefab("Game");
             game.AddComponent<Game>();
             Resources.Register("Game", game);
@@ -223,67 +232,77 @@ namespace Tests
         }
 
         [Fact]
-        public void SetStateEnablesOneStateAndRaisesItsEvent()
+        public void SetStateEnablesOneStateRaisesItsEventAndStartsItAfresh()
         {
-            Controller c = scene(typeof(ControllerFail), typeof(ControllerPort));
+            Controller c = scene(typeof(ControllerSelectDifficult), typeof(ControllerFail));
+            ControllerSelectDifficult select = c.GetComponent<ControllerSelectDifficult>();
             ControllerFail fail = c.GetComponent<ControllerFail>();
-            ControllerPort port = c.GetComponent<ControllerPort>();
-            Assert.False(fail.enabled || port.enabled);
-            string heard = null;
-            Action<Controller> onFail = x => heard = "Fail";
-            Action<Controller> onPort = x => heard = "Port";
-            Messenger<Controller>.AddListener("ControllerFail", onFail);
-            Messenger<Controller>.AddListener("ControllerPort", onPort);
-            try
-            {
-                c.SetState("Fail");
-                Assert.Equal("Fail", heard);
-                Assert.True(fail.enabled);
-                Assert.False(port.enabled);
-                Assert.Same(c, fail.controller);
-                c.SetState("Port");
-                Assert.Equal("Port", heard);
-                Assert.False(fail.enabled);
-                Assert.True(port.enabled);
-                c.SetState("Help");
-                Assert.False(fail.enabled || port.enabled);
-            }
-            finally
-            {
-                Messenger<Controller>.RemoveListener("ControllerFail", onFail);
-                Messenger<Controller>.RemoveListener("ControllerPort", onPort);
-            }
+            Assert.False(select.enabled || fail.enabled);
+            PlayerPrefs.DeleteAll();
+            Engine.Step();
+            Engine.Step();
+            Assert.Equal(new[] { "SelectDifficult" }, heard);
+            Assert.True(select.enabled);
+            Assert.Same(c, select.controller);
+            Assert.True(string.IsNullOrEmpty(Game.GetSlotData(0)));
+            Assert.Equal(0.001f, Time.timeScale, 5);
+
+            c.difficult = 2;
+            c.BeginNewGame();
+            Assert.False(select.enabled);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Contains("\"difficult\":2", Game.GetSlotData(0));
+            c.SetState("Fail");
+            Assert.True(fail.enabled);
+            c.SetState("SelectDifficult");
+            Assert.True(select.enabled);
+            Assert.False(fail.enabled);
+            Assert.Equal(0.001f, Time.timeScale, 5);
+            Assert.Equal(new[] { "SelectDifficult", "Sail", "Fail", "SelectDifficult" }, heard);
+        }
+
+        [Fact]
+        public void QuestAndPortEventsSwitchStateAndResetQuestPutsAFreshCopy()
+        {
+            Controller c = started();
+            FolderQuest folder = c.GetComponentInChildren<FolderQuest>();
+            Quest part = folder.GetComponentsInChildren<Quest>().First(q => q != folder);
+            part.Begin();
+            c.QuestFailed(part);
+            Assert.Same(part, c.quest);
+            c.ResetQuest(part);
+            Assert.Null(part.transform.parent);
+            Quest fresh = folder.GetComponentsInChildren<Quest>().Last();
+            Assert.NotSame(part, fresh);
+            Assert.Equal(Quest.State.None, fresh.state);
+            Assert.Equal(3, folder.GetComponentsInChildren<Quest>().Length);
+
+            Port port = new GameObject("Port").AddComponent<Port>();
+            c.ShipPortEnter(port);
+            Assert.Same(port, c.port);
+            Assert.Equal(new[] { "Sail", "Quest", "Port" }, heard);
         }
 
         [Fact]
         public void CrushedPlayerShipFailsUnlessFirstBattleKeepsRestartFalse()
         {
-            int fails = 0;
-            Action<Controller> onFail = x => fails++;
-            Messenger<Controller>.AddListener("ControllerFail", onFail);
-            try
-            {
-                Controller c = started();
-                c.GetComponentInChildren<FolderQuest>().Begin();
-                Ship ship = c.ship;
-                c.TargetCrushed(ship);
-                c.TargetCrushed(ship);
-                Assert.Equal(1, fails);
-                Assert.Null(c.ship);
+            Controller c = started();
+            c.GetComponentInChildren<FolderQuest>().Begin();
+            Ship ship = c.ship;
+            c.TargetCrushed(ship);
+            c.TargetCrushed(ship);
+            c.QuestFailed(c.GetComponentInChildren<FolderQuest>());
+            Assert.Equal(new[] { "Sail", "Fail" }, heard);
+            Assert.Null(c.ship);
 
-                c = started();
-                c.TargetCrushed(new GameObject("Other").AddComponent<Ship>());
-                Assert.NotNull(c.ship);
-                GameObject fb = child("FirstBattle", c.gameObject);
-                fb.AddComponent<ResourceRef>();
-                fb.AddComponent<FirstBattleQuest>().Begin();
-                c.TargetCrushed(c.ship);
-                Assert.Equal(1, fails);
-            }
-            finally
-            {
-                Messenger<Controller>.RemoveListener("ControllerFail", onFail);
-            }
+            c = started();
+            c.TargetCrushed(new GameObject("Other").AddComponent<Ship>());
+            Assert.NotNull(c.ship);
+            GameObject fb = child("FirstBattle", c.gameObject);
+            fb.AddComponent<ResourceRef>();
+            fb.AddComponent<FirstBattleQuest>().Begin();
+            c.TargetCrushed(c.ship);
+            Assert.Equal(new[] { "Sail" }, heard);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,18 +17,20 @@ public class PanelsTests
 		Engine.Reset();
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "panels-tests.prefs"));
 		PlayerPrefs.DeleteAll();
+		foreach (Type t in new[] { typeof(Messenger<Controller>), typeof(Messenger<Hold>), typeof(Messenger<string>) })
+			((System.Collections.IDictionary)t.GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		return new Host("panels");
 	}
 
 	static Controller c { get { return Controller.sharedController; } }
 
 	// A new game on slot 1 up to the opening fight's offer.
-	static Host newGame(string difficulty = "Normal")
+	static Host newGame()
 	{
 		Host h = menu();
 		h.Do("click Play");
 		h.Do("click Slot1");
-		h.Do("click " + difficulty);
+		h.Do("click Normal");
 		return h;
 	}
 
@@ -69,6 +72,7 @@ public class PanelsTests
 		Assert.Equal(0, Game.sharedGame.slot);
 		Assert.StartsWith("Level 1", Game.GetSlotTitle(0));
 		Assert.Contains("ship Frigate", s);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -88,6 +92,7 @@ public class PanelsTests
 		Assert.Equal(5000, c.moneys);
 		Assert.Equal(1, c.level);
 		Assert.Empty(c.GetComponentsInChildren<FirstBattleQuest>());
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -101,6 +106,7 @@ public class PanelsTests
 		Assert.NotEqual(0, Mathf.RoundToInt(c.ship.transform.eulerAngles.y));
 		Assert.True((c.ship.transform.position - p).magnitude > 1);
 		Assert.Contains("hud bar LifeBar 100%", h.Screen);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -149,18 +155,19 @@ public class PanelsTests
 		h.Do("click Back");
 		s = h.Do("click Sail");
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
 	public void PortTradeRepairUpgradeAndBuy()
 	{
 		Host h = afterOpening();
-		c.ship.GetType().GetField("portAccepted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(c.ship, 0f);
-		string s = sailTo(h, 0, 285, 0);
-		Assert.Contains("panel label Title: Northport", s);
+		h.Do("wait 10");
+		Assert.Contains("A letter for Eastport", sailTo(h, 0, 285, 0));
+		Assert.Contains("panel label Title: Northport", h.Do("click OK"));
 		h.Do("click Market");
 		h.Do("click Sugar/Buy");
-		s = h.Do("click Trade");
+		string s = h.Do("click Trade");
 		Assert.Equal(10, c.hold.GetCount(Good.Sugar));
 		Assert.True(c.moneys < 5000);
 		c.ship.damage = 50;
@@ -182,24 +189,25 @@ public class PanelsTests
 		s = h.Do("click Yes");
 		Assert.Contains("ship Sloop", s);
 		Assert.Equal(90000, c.moneys);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
 	public void TakeFinishAndFailQuests()
 	{
 		Host h = afterOpening();
-		string s = sailTo(h, -30, 265, 0);
+		string s = sailTo(h, 120, 95, 0);
 		Assert.Contains("The western reef", s);
 		h.Do("click OK");
 		Assert.Equal(Quest.State.Active, quest<SailToQuest>().state);
-		s = sailTo(h, -200, 320, 0);
+		s = sailTo(h, -200, 315, 0);
 		Assert.Contains("The reef is charted.", s);
 		int points = c.points;
 		h.Do("click OK");
 		Assert.Equal(points + 80, c.points);
 
-		s = sailTo(h, 28, 265, 0);
-		Assert.Contains("Escort the merchant", s);
+		sailTo(h, 395, 300, 90);
+		Assert.Contains("Escort the merchant", h.Do("wait 3"));
 		h.Do("click OK");
 		EscortQuest escort = quest<EscortQuest>();
 		Assert.Equal(Quest.State.Active, escort.state);
@@ -221,6 +229,7 @@ public class PanelsTests
 		s = h.Do("click Restart");
 		Assert.Contains("scene Sail", s);
 		Assert.Contains("ship Sloop", h.Do("wait 1"));
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -245,6 +254,7 @@ public class PanelsTests
 		h.Do("click Play");
 		h.Do("click Slot1/Erase");
 		Assert.Contains("Slot1/Title: Empty", h.Do("click Yes"));
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -263,6 +273,7 @@ public class PanelsTests
 		h.Do("click Music");
 		h.Do("click Effects");
 		Assert.True(Music.Enabled && Sfx.Enabled);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -274,5 +285,6 @@ public class PanelsTests
 		Assert.Contains("State: Your purchase failed", s);
 		h.Do("click Back");
 		Assert.Contains("panel button #1 Play", h.Screen);
+		Assert.Equal(0, Engine.errors);
 	}
 }

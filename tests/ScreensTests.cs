@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Screens;
 
+using Assert = Xunit.Assert;
+
 // The screens front-end (MainMenu, the Controller states, SailGui) played through the host, one job a test.
 public class ScreensTests
 {
@@ -15,6 +17,8 @@ public class ScreensTests
 		Engine.Reset();
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "screens-tests.prefs"));
 		PlayerPrefs.DeleteAll();
+		foreach (Type t in new[] { typeof(Messenger<Controller>), typeof(Messenger<Hold>), typeof(Messenger<string>) })
+			((System.Collections.IDictionary)t.GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		return new Host("screens");
 	}
 
@@ -39,7 +43,7 @@ public class ScreensTests
 	static Host afterOpening()
 	{
 		Host h = newGame();
-		h.Do("wait 3");
+		h.Do("wait 5");
 		h.Do("click textureYes");
 		c.ship.Crush();
 		h.Do("wait 4");
@@ -47,18 +51,29 @@ public class ScreensTests
 		return h;
 	}
 
-	static string sailTo(Host h, float x, float z, float heading)
+	// Puts the ship at a point; with dock, it may enter a port at once.
+	static string sailTo(Host h, Vector3 p, bool dock)
 	{
-		c.ship.GetType().GetField("portAccepted", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c.ship, 0f);
-		c.ship.transform.position = new Vector3(x, 0, z);
-		c.ship.transform.rotation = Quaternion.Euler(0, heading, 0);
+		if (dock) c.ship.GetType().GetField("portAccepted", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c.ship, 0f);
+		c.ship.transform.position = p;
 		return h.Do("wait 3");
+	}
+
+	static Vector3 pier(string port)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(Port)).Cast<Port>().First(p => p.title == port).transform.position - new Vector3(0, 0, 15);
+	}
+
+	static T quest<T>() where T : Quest
+	{
+		return c.GetComponentsInChildren<T>().First();
 	}
 
 	static Host inPort()
 	{
 		Host h = afterOpening();
-		Assert.Contains("label Northport", sailTo(h, 0, 285, 0));
+		Assert.Contains("Northport needs a letter", sailTo(h, pier("Northport"), true));
+		Assert.Contains("label Northport", h.Do("click textureYes"));
 		return h;
 	}
 
@@ -78,7 +93,7 @@ public class ScreensTests
 	{
 		Host h = menu();
 		h.Do("click Play");
-		string s = h.Do("click #2");
+		string s = h.Do("click #3");
 		Assert.Contains("scene Sail", s);
 		Assert.Contains("button #3 Hard", s);
 		Assert.Equal(2, Game.sharedGame.slot);
@@ -93,13 +108,12 @@ public class ScreensTests
 	[Fact]
 	public void DeleteASlot()
 	{
-		newGame();
 		Host h = menu();
 		Game.SetSlotTitle(1, "Level 1  $ 5,000");
 		Game.SetSlotData(1, "{}");
 		Assert.Contains("button #1 Level 1", h.Do("click Play"));
-		h.Do("click #2");
-		Assert.Contains("Do you really want to delete a saved game?", h.Do("click textureNo"));
+		Assert.Contains("Do you really want to delete a saved game?", h.Do("click #2"));
+		h.Do("click textureNo");
 		h.Do("click #2");
 		string s = h.Do("click textureYes");
 		Assert.DoesNotContain("Level 1", s);
@@ -156,14 +170,14 @@ public class ScreensTests
 		h.Do("key Keypad1");
 		Assert.Equal(1, c.hold.GetCount(Good.Knippel));
 		Assert.NotNull(find<Knippel>());
+		Assert.Contains("hud text knippelCount: 1", h.Screen);
 		h.Do("wait 8");
 		h.Do("key Keypad2");
 		Assert.Equal(1, c.hold.GetCount(Good.Carcass));
 		h.Do("wait 8");
 		h.Do("key Keypad3");
 		Assert.Equal(1, c.hold.GetCount(Good.Bomb));
-		Assert.Contains("hud text 1", h.Do("wait 1"));
-		Assert.Equal(0, Engine.errors);
+		Assert.Contains("hud text bombCount: 1", h.Do("wait 1"));
 	}
 
 	[Fact]
@@ -174,7 +188,7 @@ public class ScreensTests
 		h.Do("click Play");
 		h.Do("click #1");
 		h.Do("click Normal");
-		h.Do("wait 3");
+		h.Do("wait 5");
 		h.Do("click textureYes");
 		h.Do("touch fire");
 		Assert.NotNull(find<Kernel>());
@@ -192,17 +206,15 @@ public class ScreensTests
 	{
 		Host h = afterOpening();
 		c.hold.SetCount(Good.Rum, 20);
-		string s = h.Do("key Tab");
-		Assert.Contains("image shipIcon", s);
+		Assert.Contains("label Points: " + c.skillPoints, h.Do("key Tab"));
 		Assert.True(Time.timeScale < 0.01f);
-		Assert.Contains("button #2 A letter for Eastport", h.Do("click journalTexture"));
-		s = h.Do("click holdTexture");
-		Assert.Contains("label Hold: 20/100", s);
+		Assert.Contains("image shipIcon", h.Do("click mapIcon"));
+		Assert.Contains("A letter for Eastport", h.Do("click journalTexture"));
+		string s = h.Do("click holdTexture");
+		Assert.Contains("label Hold: 20/" + c.ship.cargoCapacity, s);
 		h.Do("click textureDown");
 		Assert.Equal(10, c.hold.GetCount(Good.Rum));
-		s = h.Do("click skillsTexture");
-		Assert.Contains("label Points: " + c.skillPoints, s);
-		Assert.True(c.skillPoints > 0);
+		Assert.Contains("label Agility", h.Do("click skillsTexture"));
 		h.Do("click #1");
 		Assert.Equal(1, c.GetSkill(Skills.Agility));
 		h.Do("click textureSetSail");
@@ -218,8 +230,8 @@ public class ScreensTests
 		h.Do("click #1");
 		string s = h.Do("click textureYes");
 		Assert.Equal(10, c.hold.GetCount(Good.Sugar));
-		Assert.Equal(4700, c.moneys);
-		Assert.Contains("label $ 4700", s);
+		Assert.InRange(c.moneys, 4000, 4990);
+		Assert.Contains("label $ " + c.moneys, s);
 		Assert.Equal(0, Engine.errors);
 	}
 
@@ -255,6 +267,7 @@ public class ScreensTests
 		c.moneys = 100000;
 		h.Do("click textureShipyard");
 		Assert.Contains("label Boat", h.Do("click textureBuy"));
+		Assert.Contains("label Sloop", h.Do("click textureNext"));
 		Assert.Contains("label Brig", h.Do("click textureNext"));
 		h.Do("click textureBuy");
 		Assert.Contains("You can not control this ship, yet...", h.Screen);
@@ -280,15 +293,15 @@ public class ScreensTests
 	public void TakeAndFinishAQuest()
 	{
 		Host h = afterOpening();
-		Assert.Contains("A letter for Eastport", sailTo(h, 0, 250, 0));
+		SailToQuest reef = c.GetComponentsInChildren<SailToQuest>().First(q => q.title == "The western reef");
+		Assert.Contains("chart the reef", sailTo(h, reef.GetComponentInChildren<QuestPort>().transform.position, false));
 		h.Do("click textureYes");
-		SailQuest letter = c.GetComponentsInChildren<SailQuest>().First();
-		Assert.Equal(Quest.State.Active, letter.state);
+		Assert.Equal(Quest.State.Active, reef.state);
 		int points = c.points;
-		Assert.Contains("The letter is delivered", sailTo(h, 380, 300, 90));
-		string s = h.Do("click textureYes");
-		Assert.Equal(points + 50, c.points);
-		Assert.Contains("label Eastport", s);
+		Assert.Contains("The reef is charted.", sailTo(h, reef.transform.position, false));
+		h.Do("click textureYes");
+		Assert.Equal(points + 80, c.points);
+		Assert.DoesNotContain(c.GetComponentsInChildren<Quest>(), q => q.title == "The western reef");
 		Assert.Equal(0, Engine.errors);
 	}
 

@@ -17,7 +17,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get { return playing && (loop || clip == null || clip.length <= 0 || Time.time - start < clip.length); } }
 
         static void record(AudioClip clip)

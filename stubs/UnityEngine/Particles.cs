@@ -26,7 +26,5 @@ namespace UnityEngine
         public void Emit() { Emit((int)Random.Range(minEmission, maxEmission)); }
 
         public void Emit(int count) { settle(); this.count += count; }
-
-        public void ClearParticles() { settle(); count = 0; }
     }
 }
