@@ -240,10 +240,10 @@ public class Controller : MonoBehaviour {
 
 	public void ShipPortEnter(Port port) {
 		this.port = port;
+		SetState("Port");
 		foreach (Quest q in activeQuests()) {
 			q.PortEntered();
 		}
-		SetState("Port");
 	}
 
 	public void QuestCompleted(Quest quest) {

@@ -108,6 +108,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 		for (int i = 1; i < 5; ++i)
 		{
 			string title = Game.GetSlotTitle(i);
+			if (string.IsNullOrEmpty(title)) title = "Empty";
 			
 			UnityEngine.GUILayout.BeginHorizontal();
 			

@@ -224,6 +224,8 @@ public static partial class Scenes
 		go.transform.position = new Vector3(x, 0, z);
 		go.AddComponent<ResourceRef>().path = path;
 		T q = add<T>(go);
+		// Only the opening fight is told with slides; the others show their actor and texts.
+		if (!(q is FirstBattleQuest)) q.descriptionSlide = q.completeSlide = q.failSlide = null;
 		q.title = title;
 		q.description = description;
 		q.task = task;
@@ -304,7 +306,7 @@ public static partial class Scenes
 			delivery(p, "Rum", Good.Rum, 0, 303, "Northport");
 		}
 		Quest[] list = {
-			offer(first, 0, 0, 6), offer(letter, 0), offer(escort, 1), offer(corsair, 2), offer(fishers, 3),
+			offer(first, 0, 0, 6), offer(letter, 0), offer(escort, 4), offer(corsair, 2), offer(fishers, 3),
 			offer(quest<SailToQuest>("Reef", null, -200, 330, "The western reef", "The lighthouse keeper asks you to chart the reef west of Northport.",
 				"Sail to the reef.", 80, "The reef is charted."), 7),
 			offer(battle(quest<BattleQuest>("Pirates", null, -250, 100, "Pirates at the cape",

@@ -206,7 +206,7 @@ public class PanelsTests
 		h.Do("click OK");
 		Assert.Equal(points + 80, c.points);
 
-		sailTo(h, 395, 300, 90);
+		sailTo(h, -200, 345, 0);
 		Assert.Contains("Escort the merchant", h.Do("wait 3"));
 		h.Do("click OK");
 		EscortQuest escort = quest<EscortQuest>();
@@ -261,6 +261,7 @@ public class PanelsTests
 	public void OptionsChange()
 	{
 		Host h = menu();
+		Music.Enabled = Sfx.Enabled = true;
 		string s = h.Do("click Options");
 		Assert.Contains("Music on", s);
 		s = h.Do("click Music");

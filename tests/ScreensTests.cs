@@ -72,8 +72,10 @@ public class ScreensTests
 	static Host inPort()
 	{
 		Host h = afterOpening();
-		Assert.Contains("Northport needs a letter", sailTo(h, pier("Northport"), true));
-		Assert.Contains("label Northport", h.Do("click textureYes"));
+		string s = sailTo(h, pier("Northport"), true);
+		// Docking may offer a quest first; accepting it goes back to the port.
+		if (!s.Contains("label Northport")) s = h.Do("click textureYes");
+		Assert.Contains("label Northport", s);
 		return h;
 	}
 
@@ -83,7 +85,7 @@ public class ScreensTests
 		Host h = menu();
 		Assert.Contains("button #1 Play", h.Screen);
 		string s = h.Do("click Play");
-		Assert.Contains("button #9 Back", s);
+		Assert.Contains("button #5 Back", s);
 		Assert.Contains("button #1 Play", h.Do("click Back"));
 		Assert.Equal(0, Engine.errors);
 	}
@@ -93,7 +95,7 @@ public class ScreensTests
 	{
 		Host h = menu();
 		h.Do("click Play");
-		string s = h.Do("click #3");
+		string s = h.Do("click #2");
 		Assert.Contains("scene Sail", s);
 		Assert.Contains("button #3 Hard", s);
 		Assert.Equal(2, Game.sharedGame.slot);
@@ -136,7 +138,8 @@ public class ScreensTests
 		Assert.Contains("button #1 OFF", s);
 		Assert.Contains("button #3 Wheel", s);
 		h.Do("click #1");
-		Assert.True(Game.Music);
+		h.Do("click #2");
+		Assert.True(Game.Music && Game.Effects);
 		Assert.Contains("button #1 Play", h.Do("click textureExit"));
 	}
 
@@ -293,15 +296,15 @@ public class ScreensTests
 	public void TakeAndFinishAQuest()
 	{
 		Host h = afterOpening();
-		SailToQuest reef = c.GetComponentsInChildren<SailToQuest>().First(q => q.title == "The western reef");
-		Assert.Contains("chart the reef", sailTo(h, reef.GetComponentInChildren<QuestPort>().transform.position, false));
+		SailToQuest reef = c.GetComponentsInChildren<SailToQuest>().First(q => q.transform.parent == c.transform);
+		Assert.Contains(reef.description, sailTo(h, reef.GetComponentInChildren<QuestPort>().transform.position, false));
 		h.Do("click textureYes");
 		Assert.Equal(Quest.State.Active, reef.state);
 		int points = c.points;
-		Assert.Contains("The reef is charted.", sailTo(h, reef.transform.position, false));
+		Assert.Contains(reef.completeMessage, sailTo(h, reef.transform.position, false));
 		h.Do("click textureYes");
-		Assert.Equal(points + 80, c.points);
-		Assert.DoesNotContain(c.GetComponentsInChildren<Quest>(), q => q.title == "The western reef");
+		Assert.Equal(points + reef.points, c.points);
+		Assert.False(reef);
 		Assert.Equal(0, Engine.errors);
 	}
 

@@ -17,8 +17,6 @@ public class Host
     public Host(string list)
     {
         Engine.Reset();
-        Input.Reset();
-        GUI.Reset();
         Scenes.Register(list);
         Engine.LoadFirstScene();
         frames(2);

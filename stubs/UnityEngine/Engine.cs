@@ -29,6 +29,7 @@ public static class Engine {
 		objects.Clear(); prefabs.Clear(); loaded.Clear(); doomed.Clear(); invokes.Clear(); scenes.Clear(); Coroutine.all.Clear(); Resources.registry.Clear();
 		loading = 0; nextLevel = -1; version++; Component.creating = null; quitRequested = false; openedUrl = null; errors = 0;
 		Time.reset(); Random.seed = 1; Application.loadedLevel = -1; Application.loadedLevelName = null;
+		Input.Reset(); GUI.Reset(); AudioSource.played.Clear();
 	}
 	static void kill(GameObject go) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 	public static void RegisterScene(int index, string name, Action build) { scenes[index] = new KeyValuePair<string, Action>(name, build); }
@@ -62,13 +63,15 @@ public static class Engine {
 	public static void Step() {
 		Time.advance();
 		Input.BeginFrame();
+		startAll();
 		Physics.Step();
 		if (Time.deltaTime > 0) every(FIXEDUPDATE);
-		for (int pass = 0; pass < 10 && starts(); pass++) { }
+		startAll();
 		every(UPDATE);
 		Coroutine.Resume(false);
 		invokeDue();
 		every(LATEUPDATE);
+		startAll();
 		Renderer.UpdateVisibility();
 		GUI.BeginPass();
 		every(ONGUI);
@@ -77,6 +80,7 @@ public static class Engine {
 		foreach (var kv in doomed.ToArray()) if (kv.Value <= Time.now + 1e-6) { doomed.Remove(kv); destroyNow(kv.Key); }
 		if (nextLevel >= 0) loadLevel(true);
 	}
+	static void startAll() { for (int pass = 0; pass < 10 && starts(); pass++) { } }
 	static bool starts() {
 		bool any = false;
 		foreach (GameObject go in objects.ToArray())
