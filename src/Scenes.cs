@@ -712,7 +712,13 @@ public static partial class Scenes
 		rc.resourcePath = "Islands";
 		rc.folderName = "IslandRefs";
 		rc.colliderRadius = 50;
-		for (int i = 0; i < islands.Length; i++) live(islands[i], rc.gameObject, isles[i * 3], isles[i * 3 + 1]);
+		// The markers as the editor left them: the Activator loads each island from Resources while in range.
+		for (int i = 0; i < islands.Length; i++)
+		{
+			PrefabRef r = obj(islands[i].name, rc.gameObject, isles[i * 3], 0, isles[i * 3 + 1]).AddComponent<PrefabRef>();
+			r.resourceName = rc.resourcePath + "/" + islands[i].name;
+			r.radius = isles[i * 3 + 2];
+		}
 		town("Northport", 0, 180, "Boat", "Sloop", "Brig");
 		town("Eastport", 1, -90, "Corsair", "Frigate", "Galleon");
 		town("Southport", 2, 0, "Brig");
