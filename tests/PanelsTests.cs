@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +12,7 @@ public class PanelsTests
 {
 	static Host menu()
 	{
-		Engine.Reset();
-		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "panels-tests.prefs"));
-		PlayerPrefs.DeleteAll();
-		foreach (Type t in new[] { typeof(Messenger<Controller>), typeof(Messenger<Hold>), typeof(Messenger<string>) })
-			((System.Collections.IDictionary)t.GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		return new Host("panels");
+		return HostPlay.Start("panels");
 	}
 
 	static Controller c { get { return Controller.sharedController; } }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -14,12 +13,7 @@ public class ScreensTests
 {
 	static Host menu()
 	{
-		Engine.Reset();
-		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "screens-tests.prefs"));
-		PlayerPrefs.DeleteAll();
-		foreach (Type t in new[] { typeof(Messenger<Controller>), typeof(Messenger<Hold>), typeof(Messenger<string>) })
-			((System.Collections.IDictionary)t.GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		return new Host("screens");
+		return HostPlay.Start("screens");
 	}
 
 	static Controller c { get { return Controller.sharedController; } }
