@@ -182,6 +182,11 @@ public class Controller : MonoBehaviour {
 		ship.controller = this;
 		if (old) {
 			ship.group = old.group;
+			foreach (Ship s in FindObjectsOfType(typeof(Ship))) {
+				if (s.leader == old) {
+					s.leader = ship;
+				}
+			}
 			old.controller = null;
 			old.transform.parent = null;
 			Destroy(old.gameObject);
@@ -240,6 +245,8 @@ public class Controller : MonoBehaviour {
 
 	public void ShipPortEnter(Port port) {
 		this.port = port;
+		ship.Stop();
+		ship.group = 0;
 		SetState("Port");
 		foreach (Quest q in activeQuests()) {
 			q.PortEntered();
@@ -336,6 +343,7 @@ public class Controller : MonoBehaviour {
 		foreach (ResourceRef r in GetComponentsInChildren<ResourceRef>()) {
 			if (r.transform.parent == transform) {
 				r.transform.parent = null;
+				r.gameObject.SetActiveRecursively(false);
 				Destroy(r.gameObject);
 			}
 		}

@@ -209,6 +209,7 @@ public static partial class Scenes
 		flames.minEmission = flames.maxEmission = 10;
 		bomb = vis("Bomb").AddComponent<Bomb>();
 		bomb.explosionSource = explosion;
+		bomb.group = World.MY_GROUP;
 		crate = add<Crate>(vis("Crate"));
 		medkit = add<Crate>(vis("Medkit"));
 		garbages = new Garbage[] { vis("Barrel").AddComponent<Garbage>(), vis("Debris").AddComponent<Garbage>() };
@@ -479,7 +480,7 @@ public static partial class Scenes
 		gs.targetsCursor = add<Cursor>(obj("Cursor", m));
 		gs.targetsCursor.markerSource = vis("TargetMarker").transform;
 		gs.targetsCursor.lifebarSource = vis("TargetLife").transform;
-		gs.wheel = obj("Wheel", m, 7, -3.5f, 0);
+		gs.wheel = obj("Wheel", m, 5, -2.5f, -4);
 		gs.wheel.transform.rotation = Quaternion.Euler(-90, 0, 0);
 		gs.wheel.AddComponent<BoxCollider>().size = new Vector3(3, 0.2f, 3);
 		gs.wheelGeometry = vis("WheelGeometry", gs.wheel).transform;
@@ -736,6 +737,7 @@ public static partial class Scenes
 		Snake snake = target<Snake>("Sea snake", 150, 150, 300, 1.5f);
 		snake.transform.rotation = Quaternion.Euler(90, 0, 0);
 		snake.rootBone = bones(snake.gameObject, 6);
+		snake.group = shark.group = World.ENEMY_GROUP;
 		SphereCollider head = vis("Head", snake.rootBone.gameObject, 1.5f, 0, 0).AddComponent<SphereCollider>();
 		head.isTrigger = true;
 		head.radius = 2;

@@ -99,6 +99,14 @@ public class PanelsTests
 		Assert.NotEqual(0, Mathf.RoundToInt(c.ship.transform.eulerAngles.y));
 		Assert.True((c.ship.transform.position - p).magnitude > 1);
 		Assert.Contains("hud bar LifeBar 100%", h.Screen);
+		Game.UseWheel = true;
+		h.Do("key Tab");
+		h.Do("click Sail");
+		h.Do("wait 2");
+		float y = c.ship.transform.eulerAngles.y;
+		Vector3 w = UICamera.currentCamera.WorldToScreenPoint(GameObject.Find("Wheel").transform.position + Vector3.up);
+		for (int i = 0; i < 5; i++) h.Do(FormattableString.Invariant($"touch {w.x} {w.y}"));
+		Assert.True(Mathf.Abs(c.ship.transform.eulerAngles.y - y) > 1);
 		Assert.Equal(0, Engine.errors);
 	}
 
@@ -122,6 +130,9 @@ public class PanelsTests
 		string s = h.Do("key Keypad3");
 		Assert.Equal(1, c.hold.GetCount(Good.Bomb));
 		Assert.Contains("Bomb/Count: 1", s);
+		h.Do("wait 3");
+		Assert.True(c.ship.GetLifeProgress() > 0.5f);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
@@ -210,6 +221,7 @@ public class PanelsTests
 		h.Do("click OK");
 		h.Do("wait 1");
 		Assert.Equal(Quest.State.None, quest<EscortQuest>().state);
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]

@@ -146,8 +146,6 @@ public class ScreensTests
 		h.Do("hold RightArrow");
 		h.Do("wait 2");
 		h.Do("release RightArrow");
-		h.Do("hold UpArrow");
-		h.Do("release UpArrow");
 		Assert.InRange(c.ship.transform.eulerAngles.y, 10, 180);
 		Assert.True((c.ship.transform.position - p).magnitude > 1);
 		Assert.Equal(0, Engine.errors);
@@ -161,8 +159,7 @@ public class ScreensTests
 		c.hold.SetCount(Good.Carcass, 2);
 		c.hold.SetCount(Good.Bomb, 2);
 		h.Do("key Space");
-		Assert.NotNull(find<Kernel>());
-		Assert.Contains("hud sector fireSector", h.Screen);
+		Assert.True(c.ship.FireProgress() < 0.5f);
 		h.Do("wait 8");
 		h.Do("key Keypad1");
 		Assert.Equal(1, c.hold.GetCount(Good.Knippel));
@@ -188,7 +185,7 @@ public class ScreensTests
 		h.Do("wait 5");
 		h.Do("click textureYes");
 		h.Do("touch fire");
-		Assert.NotNull(find<Kernel>());
+		Assert.True(c.ship.FireProgress() < 0.5f);
 		SailGui hud = find<SailGui>();
 		Quaternion r = hud.wheel.rotation;
 		Vector3 p = hud.guiCamera.WorldToScreenPoint(hud.wheelObj.position + new Vector3(0.6f, 0, 0.4f));

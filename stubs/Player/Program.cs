@@ -52,7 +52,7 @@ public class Host
                 case "release": error = key(arg, false); if (error == null) frames(2); break;
                 case "touch": error = touch(a.Skip(1).ToArray()); if (error == null) frames(3); break;
                 case "tilt": Input.acceleration = new Vector3(num(a[1]), num(a[2]), num(a[3])); frames(2); break;
-                case "wait": Engine.Run(num(a[1])); break;
+                case "wait": frames((int)Math.Round(num(a[1]) / Engine.frameTime)); break;
                 default: error = "unknown command: " + a[0]; break;
             }
         }
@@ -184,6 +184,7 @@ public class Host
             Music music = (Music)Object.FindObjectOfType(typeof(Music));
             AudioSource current = music != null ? (AudioSource)typeof(Music).GetField("current", Any).GetValue(music) : null;
             if (current != null && current.clip != null && Music.Enabled) lines.Add("music " + current.clip.name);
+            if (AdMobAndroid.visible) lines.Add("ad banner");
             world(lines);
             var shown = new List<string>();
             for (int i = 0, k; i < lines.Count; i = k)

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Camera: a perspective projection over the stand-in screen; nothing is drawn.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -59,15 +57,6 @@ namespace UnityEngine
             if ((cullingMask & (1 << r.gameObject.layer)) == 0) return false;
             Vector3 v = WorldToViewportPoint(r.transform.position);
             return v.z >= nearClipPlane && v.z <= farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
-        }
-
-        // The renderers this camera currently sees, for the host's screen.
-        public List<Renderer> Seen()
-        {
-            var list = new List<Renderer>();
-            foreach (Renderer r in Object.FindObjectsOfType(typeof(Renderer)))
-                if (r.live && Sees(r)) list.Add(r);
-            return list;
         }
     }
 }

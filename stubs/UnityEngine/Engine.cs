@@ -21,7 +21,6 @@ public static class Engine {
 	static readonly string[] life = { "Awake", "OnEnable", "Start", "FixedUpdate", "Update", "LateUpdate", "OnGUI", "OnDisable", "OnDestroy" };
 	const int AWAKE = 0, ONENABLE = 1, START = 2, FIXEDUPDATE = 3, UPDATE = 4, LATEUPDATE = 5, ONGUI = 6, ONDISABLE = 7, ONDESTROY = 8;
 	static Dictionary<Type, MethodInfo[]> lives = new Dictionary<Type, MethodInfo[]>();
-	public static IEnumerable<GameObject> sceneObjects { get { return objects.ToArray(); } }
 	public static void Reset() {
 		foreach (GameObject go in objects.ToArray()) if (!go.transform._parent) destroyNow(go);
 		foreach (GameObject go in objects.ToArray()) kill(go);

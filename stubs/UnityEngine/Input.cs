@@ -44,8 +44,6 @@ namespace UnityEngine
         /// <summary>Host: queues a tap at a screen point: Began on the next frame, Ended on the one after.</summary>
         public static void Tap(Vector2 position) { touchQueue.Add(new Touch { fingerId = fingers++, position = position, phase = TouchPhase.Began }); }
 
-        public static bool idle { get { return keyQueue.Count == 0 && touchQueue.Count == 0 && current.Count == 0; } }
-
         public static void BeginFrame()
         {
             down.Clear();

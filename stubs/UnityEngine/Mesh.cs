@@ -31,7 +31,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        Mesh own;
+        [System.NonSerialized] Mesh own;
         public Mesh sharedMesh { get; set; }
 
         // Like Unity, reading mesh gives this filter its own copy of the shared mesh.

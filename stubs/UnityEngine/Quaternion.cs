@@ -23,7 +23,7 @@ public struct Quaternion {
 		}
 		set { this = Euler(value); }
 	}
-	static float norm(float r) { float d = r * Mathf.Rad2Deg % 360; return d < 0 ? d + 360 : d + 0f; }
+	static float norm(float r) { float d = r * Mathf.Rad2Deg % 360; return d < 0 ? (d + 360) % 360 : d + 0f; }
 	public static Quaternion LookRotation(Vector3 forward, Vector3 up) {
 		Vector3 f = forward.normalized;
 		if (f.sqrMagnitude < 1e-10f) return identity;

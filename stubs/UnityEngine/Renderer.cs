@@ -6,10 +6,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         static List<Renderer> seen = new List<Renderer>();
-        Material own;
+        [System.NonSerialized] Material own;
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        public bool isVisible { get; private set; }
+        [field: System.NonSerialized] public bool isVisible { get; private set; }
         internal bool live { get { return this && enabled && gameObject.active; } }
 
         public Material material

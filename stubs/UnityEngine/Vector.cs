@@ -1,4 +1,4 @@
-// Stand-in for Unity's Vector2, Vector3 and Vector4 value types.
+// Stand-in for Unity's Vector2 and Vector3 value types.
 using System;
 namespace UnityEngine {
 public struct Vector2 {
@@ -61,11 +61,5 @@ public struct Vector3 {
 	public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 	public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 	public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-}
-public struct Vector4 {
-	public float x, y, z, w;
-	public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-	public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0); }
-	public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
 }
 }
