@@ -271,8 +271,7 @@ public class Controller : MonoBehaviour {
 
 	public void DestroyQuest(Quest quest) {
 		IncPoints(quest.points);
-		quest.transform.parent = null;
-		Destroy(quest.gameObject);
+		remove(quest.gameObject);
 		Save();
 	}
 
@@ -282,8 +281,14 @@ public class Controller : MonoBehaviour {
 		GameObject fresh = (GameObject)Instantiate(Resources.Load(path, typeof(GameObject)), t.position, t.rotation);
 		fresh.name = quest.gameObject.name;
 		fresh.transform.parent = t.parent;
-		t.parent = null;
-		Destroy(quest.gameObject);
+		remove(quest.gameObject);
+	}
+
+	// Out of the hierarchy (Save no longer writes it) and inactive (its triggers stop) until Destroy ends the frame.
+	void remove(GameObject go) {
+		go.transform.parent = null;
+		go.SetActiveRecursively(false);
+		Destroy(go);
 	}
 
 	public void TargetCrushed(Target target) {
@@ -342,9 +347,7 @@ public class Controller : MonoBehaviour {
 		// The saved ship and quests replace the scene's own.
 		foreach (ResourceRef r in GetComponentsInChildren<ResourceRef>()) {
 			if (r.transform.parent == transform) {
-				r.transform.parent = null;
-				r.gameObject.SetActiveRecursively(false);
-				Destroy(r.gameObject);
+				remove(r.gameObject);
 			}
 		}
 		ship = null;
