@@ -55,6 +55,8 @@ public static partial class Scenes
 		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 		g.guiCamera = cam.AddComponent<Camera>();
 		g.guiCamera.cullingMask = 1 << World.GUI_LAYER;
+		g.guiCamera.orthographic = true;
+		g.guiCamera.orthographicSize = 3;
 		cam.AddComponent<UICamera>();
 
 		GameObject dash = hudObj("dashboard", root, 0, -2.2f);

@@ -372,7 +372,10 @@ public static partial class Scenes
 		GuiRoot gui = root.AddComponent<GuiRoot>();
 		root.AddComponent<AndroidInApp>();
 		GameObject cam = obj("GuiCamera", root, 0, 0, -10);
-		cam.AddComponent<Camera>().cullingMask = 1 << World.GUI_LAYER;
+		Camera gc = cam.AddComponent<Camera>();
+		gc.cullingMask = 1 << World.GUI_LAYER;
+		gc.orthographic = true;
+		gc.orthographicSize = 6;
 		cam.AddComponent<UICamera>();
 		gui.hint = label("Hint", root);
 		gui.hint.gameObject.AddComponent<Animation>();

@@ -56,11 +56,13 @@ public class PanelsTests
 	{
 		Host h = menu();
 		Assert.Contains("panel button #1 Play", h.Screen);
+		Assert.Contains("link https://", h.Do("click Rate"));
 		Assert.Contains("Slot1/Title: Empty", h.Do("click Play"));
 		string s = h.Do("click Slot1");
 		Assert.Contains("panel button #2 Normal", s);
 		s = h.Do("click Hard");
 		Assert.Contains("scene Sail", s);
+		Assert.Contains("text Set sail!", s);
 		Assert.Equal(2, c.difficult);
 		Assert.Equal(0, Game.sharedGame.slot);
 		Assert.StartsWith("Level 1", Game.GetSlotTitle(0));
@@ -76,7 +78,12 @@ public class PanelsTests
 		Assert.Contains("panel label Title: The first battle", s);
 		s = h.Do("click OK");
 		Assert.Equal(Quest.State.Active, quest<FirstBattleQuest>().state);
-		Assert.Contains("hostile", h.Do("wait 5"));
+		s = h.Do("wait 5");
+		Assert.Contains("hostile", s);
+		Assert.DoesNotContain("Set sail!", s);
+		Assert.Contains("marker over Sloop(Clone) enemy life 100%", s);
+		((Cursor)UnityEngine.Object.FindObjectOfType(typeof(Cursor))).targets.First(t => t.name == "Sloop(Clone)").Damage(10, null);
+		Assert.Matches(@"marker over Sloop\(Clone\) enemy life [1-9][0-9]%", h.Do("wait 0.1"));
 		c.ship.Crush();
 		s = h.Do("wait 4");
 		Assert.Contains("The battle is over", s);
@@ -114,10 +121,11 @@ public class PanelsTests
 	public void FiresEachKindOfShot()
 	{
 		Host h = afterOpening();
+		Sfx.Enabled = true;
 		c.hold.SetCount(Good.Knippel, 2);
 		c.hold.SetCount(Good.Carcass, 2);
 		c.hold.SetCount(Good.Bomb, 2);
-		h.Do("key Space");
+		Assert.Contains("sfx audioCannon", h.Do("key Space"));
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(Kernel)));
 		h.Do("wait 8");
 		h.Do("key Keypad1");
@@ -132,6 +140,10 @@ public class PanelsTests
 		Assert.Contains("Bomb/Count: 1", s);
 		h.Do("wait 3");
 		Assert.True(c.ship.GetLifeProgress() > 0.5f);
+		Sfx.Enabled = false;
+		h.Do("wait 8");
+		Assert.DoesNotContain("sfx", h.Do("key Space"));
+		Sfx.Enabled = true;
 		Assert.Equal(0, Engine.errors);
 	}
 

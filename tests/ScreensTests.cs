@@ -123,11 +123,12 @@ public class ScreensTests
 		Game.UseWheel = false;
 		string s = h.Do("click Options");
 		Assert.Contains("button #3 Tilt", s);
-		h.Do("click #1");
+		Assert.Contains("sfx audioTap", h.Do("click #1"));
 		Assert.False(Game.Music);
 		h.Do("click #2");
 		Assert.False(Game.Effects);
 		s = h.Do("click Tilt");
+		Assert.DoesNotContain("sfx", s);
 		Assert.True(Game.UseWheel);
 		Assert.Contains("button #1 OFF", s);
 		Assert.Contains("button #3 Wheel", s);
@@ -183,8 +184,10 @@ public class ScreensTests
 		h.Do("click #1");
 		h.Do("click Normal");
 		h.Do("wait 5");
-		h.Do("click textureYes");
-		h.Do("touch fire");
+		string s = h.Do("click textureYes");
+		Assert.Contains("marker over Brig(Clone) ally life 100%", s);
+		Assert.Contains("marker toward Sloop(Clone) enemy", s);
+		Assert.Contains("sfx audioCannon", h.Do("touch fire"));
 		Assert.True(c.ship.FireProgress() < 0.5f);
 		SailGui hud = find<SailGui>();
 		Quaternion r = hud.wheel.rotation;

@@ -40,6 +40,8 @@ public class Host
         string[] a = command.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         string arg = a.Length > 1 ? command.Trim().Substring(a[0].Length).Trim() : "", error = null;
         if (buttons.Count == 0) _ = Screen;
+        AudioSource.played.Clear();
+        Engine.openedUrl = null;
         try
         {
             switch (a.Length == 0 ? "show" : a[0])
@@ -185,6 +187,10 @@ public class Host
             AudioSource current = music != null ? (AudioSource)typeof(Music).GetField("current", Any).GetValue(music) : null;
             if (current != null && current.clip != null && Music.Enabled) lines.Add("music " + current.clip.name);
             if (AdMobAndroid.visible) lines.Add("ad banner");
+            if (AudioSource.played.Count > 0) lines.Add("sfx " + string.Join(" ", AudioSource.played.GroupBy(n => n).Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key)));
+            if (Engine.openedUrl != null) lines.Add("link " + Engine.openedUrl);
+            foreach (GUIText g in all<GUIText>()) if (g.enabled && !string.IsNullOrEmpty(g.text)) lines.Add("text " + text(g.text));
+            foreach (Cursor c in all<Cursor>()) markers(c, lines);
             world(lines);
             var shown = new List<string>();
             for (int i = 0, k; i < lines.Count; i = k)
@@ -220,6 +226,22 @@ public class Host
                 t == null ? "" : t.peace ? " peace" : " hostile")));
         }
         lines.AddRange(seen.OrderBy(s => s.Key).ThenBy(s => s.Value, StringComparer.Ordinal).Select(s => s.Value));
+    }
+
+    // The Cursor's shown slots: a life bar over a target on screen, an arrow at the edge toward one off screen.
+    static void markers(Cursor c, List<string> lines)
+    {
+        var bars = (Transform[])typeof(Cursor).GetField("lifebars", Any).GetValue(c);
+        var arrows = (Transform[])typeof(Cursor).GetField("markers", Any).GetValue(c);
+        for (int i = 0; bars != null && c.targets != null && i < c.targets.Count && c.targets[i]; i++)
+        {
+            Transform m = bars[i].gameObject.active ? bars[i] : arrows[i].gameObject.active ? arrows[i] : null;
+            Vector3 v = m != null ? UICamera.currentCamera.WorldToViewportPoint(m.position) : Vector3.zero;
+            if (m == null || !(v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1)) continue;
+            Material k = m.renderer.sharedMaterial;
+            lines.Add(string.Format(Inv, "marker {0} {1} {2}{3}", m == bars[i] ? "over" : "toward", c.targets[i].name,
+                k == c.alliesMaterial ? "ally" : k == c.enemiesMaterial ? "enemy" : "neutral", m == bars[i] ? " life " + pct(m.localScale.x / c.lifebarSource.localScale.x) : ""));
+        }
     }
 
     static bool visible(Component c, Camera cam)

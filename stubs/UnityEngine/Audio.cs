@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioClip, AudioSource and AudioListener: no sound; what plays is recorded in AudioSource.played for the host.
+// Stand-in for Unity's AudioClip, AudioSource and AudioListener: no sound; the effects played at a point are recorded in AudioSource.played for the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        // Names of the clips started most recently, oldest first.
+        // Names of the effects played at a point since the host last cleared it, oldest first.
         public static readonly List<string> played = new List<string>();
         float start;
         bool playing;
@@ -19,23 +19,15 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool isPlaying { get { return playing && (loop || clip == null || clip.length <= 0 || Time.time - start < clip.length); } }
 
-        static void record(AudioClip clip)
-        {
-            if (clip == null) return;
-            played.Add(clip.name);
-            if (played.Count > 20) played.RemoveAt(0);
-        }
-
         public void Play()
         {
             playing = true;
             start = Time.time;
-            record(clip);
         }
 
         public void Stop() { playing = false; }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { record(clip); }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { if (clip != null) played.Add(clip.name); }
     }
 
     public class AudioListener : Behaviour { }

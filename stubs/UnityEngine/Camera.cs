@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera: a perspective projection over the stand-in screen; nothing is drawn.
+// Stand-in for Unity's Camera: a perspective or orthographic projection over the stand-in screen; nothing is drawn.
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -7,6 +7,8 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000;
         public int cullingMask { get; set; } = -1;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5;
         public float aspect { get { return Screen.width / (float)Screen.height; } }
         internal bool live { get { return this && enabled && gameObject.active; } }
 
@@ -27,13 +29,13 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
+            float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
             return new Vector3(0.5f + 0.5f * v.x / (h * aspect), 0.5f + 0.5f * v.y / h, v.z);
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z * 2;
+            float h = (orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z) * 2;
             var v = new Vector3((position.x - 0.5f) * h * aspect, (position.y - 0.5f) * h, position.z);
             return transform.position + transform.rotation * v;
         }
@@ -48,7 +50,7 @@ namespace UnityEngine
         {
             var v = new Vector3(position.x / Screen.width, position.y / Screen.height, nearClipPlane);
             Vector3 o = ViewportToWorldPoint(v);
-            return new Ray(o, o - transform.position);
+            return new Ray(o, orthographic ? transform.forward : o - transform.position);
         }
 
         // Whether r's position lies in this camera's view and its layer in the culling mask.
