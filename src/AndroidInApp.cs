@@ -21,6 +21,12 @@ public class AndroidInApp : MonoBehaviour
         GoogleIAB.purchaseProduct(productID);
     }
 
+    public static void Restore()
+    {
+        inAppProgress = true;
+        GoogleIAB.queryInventory(new string[] { Game.iosID });
+    }
+
     protected void OnEnable()
     {
         GoogleIABManager.billingSupportedEvent += BillingSupportedEvent;
@@ -60,6 +66,8 @@ public class AndroidInApp : MonoBehaviour
 
     void HandleGoogleIABManagerqueryInventorySucceededEvent(List<GooglePurchase> arg1, List<GoogleSkuInfo> arg2)
     {
+        isSuccess = false;
+        inAppProgress = false;
         foreach (var purchase in arg1)
         {
             print("$$$$$$$$$$$$$$ own " + purchase.productId);
@@ -80,6 +88,13 @@ public class AndroidInApp : MonoBehaviour
     {
         string productID = purchase.productId;
         Debug.Log("$$$$$$$$$$$$$$$$$purchaseSucceededEvent: " + productID);
+
+        if (productID == Game.iosID)
+        {
+            isSuccess = true;
+            inAppProgress = false;
+            Game.sharedGame.PurchasedCheck = true;
+        }
 
         if (productID == Game.ios100KCoins)
         {
@@ -113,7 +128,7 @@ public class AndroidInApp : MonoBehaviour
             Controller.sharedController.Save();
         }
 
-        GoogleIAB.consumeProduct(productID);
+        if (productID != Game.iosID) GoogleIAB.consumeProduct(productID);
         Google.analytics.logEventAction("IAP Success " + productID);
         Game.sharedGame.anyItemPurchase = true;
     }

@@ -81,6 +81,7 @@ public class GuiOptions:MonoBehaviour{
 		GuiRoot.instance.Question("Remove Ads", "Do you want to remove ads from the game?", delegate(bool res) {
 			if(res){
 				Google.analytics.logButtonEvent("Button RemoveAds yes pressed");
+				AndroidInApp.Purchase(Game.iosID);
 				GuiRoot.instance.ShowInappState(gameObject);
 			}else{
 				Google.analytics.logButtonEvent("Button RemoveAds no pressed");
@@ -94,6 +95,7 @@ public class GuiOptions:MonoBehaviour{
 	/// </summary>
 	protected void RestorePurchases(){
 		Google.analytics.logButtonEvent("Button RestorePurchases pressed");
+		AndroidInApp.Restore();
 		GuiRoot.instance.ShowInappState(gameObject);
 	}
 }

@@ -293,4 +293,33 @@ public class PanelsTests
 		Assert.Contains("panel button #1 Play", h.Screen);
 		Assert.Equal(0, Engine.errors);
 	}
+
+	[Fact]
+	public void RemoveAdsAsksTheStore()
+	{
+		Host h = menu();
+		h.Do("click Options");
+		h.Do("click RemoveAds");
+		Assert.Contains("State: Your purchase failed", h.Do("click Yes"));
+		h.Do("wait 5");
+		h.Do("click Back");
+		h.Do("click Back");
+		h.Do("click Play");
+		h.Do("click Slot1");
+		Assert.Contains("ad banner", h.Do("click Normal"));
+		h.Do("key Tab");
+		h.Do("click Exit");
+		h.Do("click Yes");
+		h.Do("click Options");
+		h.Do("click RemoveAds");
+		h.Do("click Yes");
+		GoogleIABManager.SucceedPurchaseForTest(Game.iosID);
+		Assert.Contains("State: Thank you for your purchase!", h.Do("wait 5"));
+		h.Do("click Back");
+		h.Do("click Back");
+		h.Do("click Play");
+		Assert.DoesNotContain("ad banner", h.Do("click Slot1"));
+		Assert.Contains("scene Sail", h.Screen);
+		Assert.Equal(0, Engine.errors);
+	}
 }
