@@ -328,6 +328,9 @@ public class PanelsTests
 		GoogleIABManager.SucceedPurchaseForTest(Game.iosID);
 		Assert.Contains("State: Thank you for your purchase!", h.Do("wait 5"));
 		h.Do("click Back");
+		AndroidInApp.isSuccess = false;
+		Assert.Contains("State: Thank you for your purchase!", h.Do("click Restore"));
+		h.Do("click Back");
 		h.Do("click Back");
 		h.Do("click Play");
 		Assert.DoesNotContain("ad banner", h.Do("click Slot1"));

@@ -8,7 +8,7 @@ public class GoogleSkuInfo { }
 public static class GoogleIAB
 {
     public static void init(string publicKey) { GoogleIABManager.supported(); }
-    public static void queryInventory(string[] skus) { GoogleIABManager.inventory(); }
+    public static void queryInventory(string[] skus) { GoogleIABManager.inventory(skus); }
     public static void purchaseProduct(string sku) { GoogleIABManager.failed("Purchase of " + sku + " failed: no store here, nothing was paid"); }
     public static void consumeProduct(string sku) { GoogleIABManager.consume(sku); }
 }
@@ -31,7 +31,11 @@ public static class GoogleIABManager
     }
 
     internal static void supported() { billingSupportedEvent?.Invoke(); }
-    internal static void inventory() { queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(), new List<GoogleSkuInfo>()); }
+    // The products among skus that were bought and not consumed.
+    internal static void inventory(string[] skus)
+    {
+        queryInventorySucceededEvent?.Invoke(paid.FindAll(s => Array.IndexOf(skus, s) >= 0).ConvertAll(s => new GooglePurchase { productId = s }), new List<GoogleSkuInfo>());
+    }
     internal static void failed(string error) { purchaseFailedEvent?.Invoke(error); }
 
     internal static void consume(string sku)
