@@ -111,6 +111,23 @@ public class PanelsTests
 	}
 
 	[Fact]
+	public void HoldOverviewLooksAhead()
+	{
+		Host h = newGame();
+		h.Do("wait 5");
+		h.Do("click OK");
+		h.Do("hold Overview");
+		h.Do("wait 2");
+		Assert.True(Camera.main.transform.forward.y > -0.3f);
+		h.Do("release Overview");
+		h.Do("wait 3");
+		Assert.True(Camera.main.transform.forward.y < -0.5f);
+		h.Do("click Fire");
+		Assert.True(c.ship.FireProgress() < 0.5f);
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
 	public void FiresEachKindOfShot()
 	{
 		Host h = afterOpening();

@@ -152,6 +152,22 @@ public class ScreensTests
 	}
 
 	[Fact]
+	public void TiltSteersOnAPhone()
+	{
+		string was = Environment.GetEnvironmentVariable("PLAYER_PLATFORM");
+		Environment.SetEnvironmentVariable("PLAYER_PLATFORM", "Android");
+		try
+		{
+			Host h = afterOpening();
+			h.Do("tilt 0 -0.5 0");
+			h.Do("wait 2");
+			Assert.InRange(c.ship.transform.eulerAngles.y, 10, 180);
+			Assert.Equal(0, Engine.errors);
+		}
+		finally { Environment.SetEnvironmentVariable("PLAYER_PLATFORM", was); }
+	}
+
+	[Fact]
 	public void FireWithSpaceAndTheKeypad()
 	{
 		Host h = afterOpening();

@@ -48,8 +48,8 @@ public class Host
                 case "quit": ended = true; break;
                 case "click": error = click(arg); break;
                 case "key": error = key(arg, true); if (error == null) { frames(1); key(arg, false); frames(2); } break;
-                case "hold": error = key(arg, true); if (error == null) frames(2); break;
-                case "release": error = key(arg, false); if (error == null) frames(2); break;
+                case "hold": error = press(arg, true); if (error == null) frames(2); break;
+                case "release": error = press(arg, false); if (error == null) frames(2); break;
                 case "touch": error = touch(a.Skip(1).ToArray()); if (error == null) frames(3); break;
                 case "tilt": Input.acceleration = new Vector3(num(a[1]), num(a[2]), num(a[3])); frames(2); break;
                 case "wait": frames((int)Math.Round(num(a[1]) / Engine.frameTime)); break;
@@ -75,6 +75,16 @@ public class Host
         return null;
     }
 
+    // A key by its KeyCode name, else a panel button by name, as UICamera sends OnPress(true) and OnPress(false).
+    static string press(string name, bool pressed)
+    {
+        if (key(name, pressed) == null) return null;
+        GameObject go = find(name, panelObjects());
+        if (go == null) return "unknown key or panel button: " + name;
+        go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+        return null;
+    }
+
     string click(string name)
     {
         object target = null;
@@ -87,6 +97,8 @@ public class Host
             ?? (object)find(name, panelObjects());
         if (target is GameObject go)
         {
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             frames(2);
             return null;

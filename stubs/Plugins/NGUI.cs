@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets: labels, buttons, checkboxes, sprites, panels and the UI camera; a click arrives as the message OnClick.
+// Stand-in for NGUI's widgets: labels, buttons, checkboxes, sprites, panels and the UI camera; a click arrives as the messages OnPress(true), OnPress(false), OnClick.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour { public string text = ""; }
@@ -11,10 +11,23 @@ public class UIDraggablePanel : MonoBehaviour { public void ResetPosition() { } 
 
 public class UIButtonMessage : MonoBehaviour
 {
+    public enum Trigger { OnClick, OnPress, OnRelease }
+
     public GameObject target;
     public string functionName;
+    public Trigger trigger = Trigger.OnClick;
+
+    protected void OnPress(bool isPressed)
+    {
+        if ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)) send();
+    }
 
     protected void OnClick()
+    {
+        if (trigger == Trigger.OnClick) send();
+    }
+
+    void send()
     {
         if (enabled && !string.IsNullOrEmpty(functionName))
             (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
