@@ -244,6 +244,10 @@ public class Controller : MonoBehaviour {
 	}
 
 	public void ShipPortEnter(Port port) {
+		// A ship bought in port appears inside its trigger; that is no new entry.
+		if (port == this.port) {
+			return;
+		}
 		this.port = port;
 		ship.Stop();
 		ship.group = 0;

@@ -184,7 +184,8 @@ public static partial class Scenes
 
 		Ship fireship = ship("Ships/AI/Fireship", 60, 2.2f, 10, 1, 5, 4000, 0);
 		fireship.gameObject.AddComponent<Kamikaze>();
-		Bomb charge = vis("Bomb", fireship.gameObject, 0, 1, 0).AddComponent<Bomb>();
+		Bomb charge = vis("Bomb", fireship.gameObject, 0, 1, 2).AddComponent<Bomb>();
+		charge.sender = fireship.gameObject;
 		charge.explosionSource = explosion;
 		charge.power = 150;
 
@@ -312,7 +313,7 @@ public static partial class Scenes
 				"Sail to the reef.", 80, "The reef is charted."), 7),
 			offer(battle(quest<BattleQuest>("Pirates", null, -250, 100, "Pirates at the cape",
 				"Pirates shelter under a tower on the western cape.", "Sink the pirates.", 300, "The cape is free of pirates."),
-				60, ai("Corsair"), fireship, null, ai("Brig")), 5),
+				60, ai("Corsair"), null, fireship, ai("Brig")), 5),
 			offer(guild, 6),
 		};
 		quests = Array.ConvertAll(list, q => q.gameObject);
@@ -636,13 +637,13 @@ public static partial class Scenes
 	static Port town(string title, int i, float heading, params string[] sold)
 	{
 		GameObject t = obj("Town " + title, null, ports[i * 2], 0, ports[i * 2 + 1]);
-		t.transform.rotation = Quaternion.Euler(0, heading, 0);
 		Port port = add<Port>(vis(title, t));
 		port.title = title;
 		SphereCollider c = port.gameObject.AddComponent<SphereCollider>();
 		c.isTrigger = true;
 		c.radius = 20;
 		for (int k = 0; k < sold.Length; k++) obj("ShipFake", t, k * 12 - 12, 0, 8).AddComponent<ShipFake>().shipSource = fleet[sold[k]];
+		t.transform.rotation = Quaternion.Euler(0, heading, 0);
 		return port;
 	}
 
@@ -735,7 +736,7 @@ public static partial class Scenes
 		Shark shark = target<Shark>("Shark", -300, 0, 80, 1.5f);
 		shark.rootBone = bones(shark.gameObject, 5);
 		Snake snake = target<Snake>("Sea snake", 150, 150, 300, 1.5f);
-		snake.transform.rotation = Quaternion.Euler(90, 0, 0);
+		snake.transform.rotation = Quaternion.Euler(-90, 0, 0);
 		snake.rootBone = bones(snake.gameObject, 6);
 		snake.group = shark.group = World.ENEMY_GROUP;
 		SphereCollider head = vis("Head", snake.rootBone.gameObject, 1.5f, 0, 0).AddComponent<SphereCollider>();

@@ -192,7 +192,21 @@ public class PanelsTests
 		h.Do("click Buy");
 		s = h.Do("click Yes");
 		Assert.Contains("ship Sloop", s);
+		Assert.Contains("panel button #1 BuyShip", s);
 		Assert.Equal(90000, c.moneys);
+		h.Do("click Back");
+		Assert.Contains("heading 180", h.Do("click SetSail"));
+		Assert.Equal(0, Engine.errors);
+	}
+
+	[Fact]
+	public void SeaSnakeComesAndBites()
+	{
+		Host h = afterOpening();
+		Vector3 p = ((Snake)UnityEngine.Object.FindObjectOfType(typeof(Snake))).transform.position;
+		sailTo(h, p.x + 30, p.z, 0);
+		h.Do("wait 20");
+		Assert.True(c.ship.damage > 0);
 		Assert.Equal(0, Engine.errors);
 	}
 

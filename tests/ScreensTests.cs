@@ -271,6 +271,27 @@ public class ScreensTests
 		string s = h.Do("click textureYes");
 		Assert.Equal(90000, c.moneys);
 		Assert.Contains("ship Sloop", s);
+		Assert.Contains("button #1 textureUpgrade", s);
+	}
+
+	[Fact]
+	public void PiratesFireshipSinksADamagedShip()
+	{
+		Host h = afterOpening();
+		BattleQuest q = c.GetComponentsInChildren<BattleQuest>().First(b => b.name == "Pirates");
+		sailTo(h, q.GetComponentInChildren<QuestPort>().transform.position, false);
+		h.Do("click textureYes");
+		sailTo(h, q.transform.position, false);
+		foreach (Ship e in q.GetComponentsInChildren<Ship>()) e.Crush();
+		c.ship.damage = 60;
+		// The second wave brings the fireship; its brig is sunk at once, so only the blast can sink the ship.
+		for (int i = 0; i < 10 && c.ship; i++)
+		{
+			h.Do("wait 2");
+			foreach (Ship e in q.GetComponentsInChildren<Ship>()) if (!e.GetComponent<Kamikaze>()) e.Crush();
+		}
+		Assert.Contains("label You died...", h.Do("wait 2"));
+		Assert.Equal(0, Engine.errors);
 	}
 
 	[Fact]
