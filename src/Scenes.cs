@@ -476,7 +476,9 @@ public static partial class Scenes
 		gs.overview = btn("Overview", m, gs, "OverviewBegin");
 		gs.overview.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnPress;
 		UIButtonMessage release = gs.overview.gameObject.AddComponent<UIButtonMessage>();
-		release.target = gs.gameObject; release.functionName = "OverviewEnd"; release.trigger = UIButtonMessage.Trigger.OnRelease;
+		release.target = gs.gameObject;
+		release.functionName = "OverviewEnd";
+		release.trigger = UIButtonMessage.Trigger.OnRelease;
 		btn("Map", m, gs, "ShowMap");
 		gs.lifeBar = vis("LifeBar", m, -6, 5, 0).AddComponent<Bar>();
 		gs.cargoBar = vis("CargoBar", m, -6, 4.6f, 0).AddComponent<Bar>();
