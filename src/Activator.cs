@@ -69,8 +69,8 @@ public class Activator : MonoBehaviour
     public void UpdateAll()
     {
         print("Update All");
-        // Count is read on every pass, and dropped entries shrink it.
-        for (int i = 0; i < entries.Count - 1; i++)
+        // Count is read once, so each queued entry is processed even as dropped ones shrink it.
+        for (int i = entries.Count; i > 0; i--)
         {
             processEntry();
         }

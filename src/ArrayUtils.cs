@@ -17,8 +17,8 @@ public static class ArrayUtils
     
     public static int Clamp<T>(this T[] items, int index)
     {
-        // The upper bound is Length itself, one past the last index.
-        return Mathf.Clamp(index, 0, items.Length);
+        // The upper bound is the last index.
+        return Mathf.Clamp(index, 0, items.Length - 1);
     }
     
     /// <summary>

@@ -63,9 +63,7 @@ public class ControllerBuy : GuiControllerState
 					this.PlayTap ();
 					this.exit ();
 				}
-				// GetKey is true on every frame the key is held, so exit can run on several
-				// consecutive GUI passes.
-				if (Input.GetKey (KeyCode.Escape)) {
+				if (Input.GetKeyDown (KeyCode.Escape)) {
 					this.PlayTap ();
 					this.exit ();
 				}
@@ -107,7 +105,7 @@ public class ControllerBuy : GuiControllerState
 					this.PlayTap ();
 					this.selectedShip = null;
 				}
-				if (Input.GetKey (KeyCode.Escape)) {
+				if (Input.GetKeyDown (KeyCode.Escape)) {
 					this.PlayTap ();
 					this.selectedShip = null;
 				}

@@ -37,8 +37,7 @@ public class ControllerHelp : GuiControllerState
 			this.PlayTap ();
 			this.controller.SetState ("Port");
 		}
-		// Escape is polled in the GUI pass, so a held key can trigger several passes in a row.
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			this.PlayTap ();
 			this.controller.SetState ("Port");
 		}

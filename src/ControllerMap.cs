@@ -85,7 +85,7 @@ public class ControllerMap : GuiControllerState
 		}
 		buttonRect.y += 128;
 		// Escape asks before quitting; answering no goes back to the map page.
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			Game.sharedGame.PlayTap ();
 			YesNoQuestion("Do you really want to quit the game?", delegate(bool result) {
 				if (result)

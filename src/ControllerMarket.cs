@@ -121,7 +121,7 @@ public class ControllerMarket : GuiControllerState
             this.exit();
         }
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             this.PlayTap();
             this.exit();

@@ -62,9 +62,8 @@ public class ControllerPort : GuiControllerState {
 			PlayTap();
             sail();
         }
-        // Escape is polled with GetKey, so holding it sets sail from port the same way the sail
-        // button does.
-        if (Input.GetKey(KeyCode.Escape)) {
+        // Escape sets sail from port the same way the sail button does, once per press.
+        if (Input.GetKeyDown(KeyCode.Escape)) {
         	PlayTap();
             sail();
         }

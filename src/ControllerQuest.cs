@@ -118,7 +118,10 @@ public class ControllerQuest : GuiControllerState {
 				controller.Save();
             	exit();
                 // Return right after exit() so no more of this quest's layout is drawn this frame;
-                // that skips the End* calls on purpose.
+                // the open groups are closed first.
+                GUILayout.EndHorizontal();
+                GUILayout.EndScrollView();
+                GUILayout.EndArea();
                 return;
             }
             GUILayout.FlexibleSpace();
@@ -128,6 +131,9 @@ public class ControllerQuest : GuiControllerState {
 					PlayTap();
                 	quest.Cancel();
                 	exit();
+                    GUILayout.EndHorizontal();
+                    GUILayout.EndScrollView();
+                    GUILayout.EndArea();
                     return;
                 }
                 GUILayout.FlexibleSpace();

@@ -109,7 +109,7 @@ public class ControllerSail : GuiControllerState {
             }
         }
 		
-        if (Input.GetKey(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
 			PlayTap();
             controller.SetState("Map");
         }

@@ -49,7 +49,7 @@ public class Cursor : MonoBehaviour
         // A point behind the camera projects mirrored, so it is flipped back before being pushed
         // to the screen edge.
         if (point.z < 0) {
-            point = -point;
+            point = viewportCenter * 2 - point;
         }
         // Scales the offset from the centre so its larger axis touches the border. An offset of
         // (1.0, 0.25) gives px 2 and py 0.5, so the point becomes (0.5, 0.125) and lands at x = 1.
@@ -108,11 +108,11 @@ public class Cursor : MonoBehaviour
                     lifebar.localScale = scale;
                     lifebar.renderer.sharedMaterial = getMaterial(target);
                 } else {
-                    vp.z = 0;
                     marker.gameObject.SetActiveRecursively(true);
                     lifebar.gameObject.SetActiveRecursively(false);
                     
                     Vector3 p = trunkViewport(vp);
+                    vp.z = 0;
                     Vector3 w = guicamera.ViewportToWorldPoint(p);
                     Vector3 d = w - wc;
                     marker.position = w;

@@ -81,9 +81,8 @@ public class GuiBuyShip : MonoBehaviour
             current = ships[currentIndex].shipSource;
             next.gameObject.SetActiveRecursively(currentIndex < ships.Length - 1);
             prev.gameObject.SetActiveRecursively(currentIndex > 0);
-            // Buy is shown only when money strictly exceeds the price, so exactly enough money
-            // hides the button.
-            buy.gameObject.SetActiveRecursively(controller.moneys > controller.GetShipPrice(current));
+            // Buy is shown when the money covers the price.
+            buy.gameObject.SetActiveRecursively(controller.moneys >= controller.GetShipPrice(current));
 
             // update current view
             info.text = string.Format(

@@ -49,7 +49,7 @@ public class GuiControllerState : ControllerState
 			// Touch converted into virtual units; y is then flipped from bottom-up touch space to
 			// the top-down GUI space.
 			UnityEngine.Vector2 point = touch.position * 640f / UnityEngine.Screen.height;
-			point.y = UnityEngine.Screen.height - point.y;
+			point.y = 640f - point.y;
 			
 			if (rect.Contains(point))
 			{
@@ -132,17 +132,19 @@ public class GuiControllerState : ControllerState
 		{
 			PlayTap();
 
-			yesNoHandler(true);
-			// Cleared after one call; the screen stays on this prompt unless the handler sets a
-			// different gui.
+			YesNoHandler handler = yesNoHandler;
+			// Cleared before the call, so a handler may set a follow-up prompt; the screen stays
+			// on this prompt unless the handler sets a different gui.
 			yesNoHandler = null;
+			handler(true);
 		}
 		else if (UnityEngine.GUI.Button(GUIHelper.Resize(bounds, 0.75f, 1f, 200f, 200f), textureNo))
 		{
 			PlayTap();
 
-			yesNoHandler(false);
+			YesNoHandler handler = yesNoHandler;
 			yesNoHandler = null;
+			handler(false);
 		}
 	}
 	
@@ -158,8 +160,9 @@ public class GuiControllerState : ControllerState
 		{
 			PlayTap();
 
-			messageHandler();
+			Handler handler = messageHandler;
 			messageHandler = null;
+			handler();
 		}
 	}
 }

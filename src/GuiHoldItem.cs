@@ -46,7 +46,7 @@ public class GuiHoldItem : MonoBehaviour
         if (controller)
         {
             var hold = controller.hold;
-            Google.analytics.logEventAction("throw " + hold.name);
+            Google.analytics.logEventAction("throw " + good);
             hold.Dec(good, acount);
         }
         UpdateItem();

@@ -95,11 +95,12 @@ public class GuiRoot : MonoBehaviour {
   }
 
   /// <summary>
-  /// Shows a hint for two seconds; a new hint restarts the animation, but an earlier coroutine
-  /// still hides the label when its own two seconds are up.
+  /// Shows a hint for two seconds; a new hint stops the earlier one's coroutine and restarts the
+  /// animation, so it stays its own two seconds.
   /// </summary>
   void showHint(string text) {
-    StartCoroutine(showHint2(text));
+    StopCoroutine("showHint2");
+    StartCoroutine("showHint2", text);
   }
 
   IEnumerator showHint2(string message) {

@@ -97,7 +97,7 @@ public class Hold : MonoBehaviour
 
     public int GetFreeSpace()
     {
-        return GetCount() - capacity;
+        return capacity - GetCount();
     }
     
     public float fullness

@@ -88,8 +88,8 @@ public class MainMenu : UnityEngine.MonoBehaviour
 		
 		UnityEngine.GUILayout.EndArea();
 		
-		// GetKey is true on every frame the key is held, not just the first one.
-		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key goes down, not while it is held.
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 		{
 			UnityEngine.Application.Quit();
 		}
@@ -148,8 +148,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 		
 		UnityEngine.GUILayout.EndArea();
 		
-		// Held Escape fires on each GUI pass, so PlayTap can repeat while the key is down.
-		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.Escape))
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 		{
 			PlayTap();
 
@@ -255,7 +254,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 			gui = new GuiControllerState.GuiHandler(normalGui);
 		}
 
-		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.Escape))
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 		{
 			PlayTap();
 
@@ -276,7 +275,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 			gui = new GuiControllerState.GuiHandler(normalGui);
 		}
 
-		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.Escape))
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 		{
 			PlayTap();
 
@@ -309,7 +308,7 @@ public class MainMenu : UnityEngine.MonoBehaviour
 			gui = new GuiControllerState.GuiHandler(selectSlotGui);
 		}
 
-		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.Escape))
+		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 		{
 			PlayTap();
 

@@ -39,6 +39,7 @@ public class MessageFade : UnityEngine.MonoBehaviour
 			yield return new UnityEngine.WaitForEndOfFrame();
 		}
 		
+		UnityEngine.Object.Destroy(material);
 		UnityEngine.Object.Destroy(gameObject);
 	}
 }

@@ -26,8 +26,9 @@ public class QuestPointer : MonoBehaviour {
 	/// closer than 125 hides the pointer.
 	/// </summary>
 	protected void Update(){
-		// Refreshed every tenth frame, and only while a camera sees the pointer.
-		if(isVisible && Time.frameCount % 10 == 0){
+		// Refreshed every tenth frame, while a camera sees the pointer or while it is hidden by
+		// distance (a disabled renderer is seen by no camera).
+		if((isVisible || !_renderer.enabled) && Time.frameCount % 10 == 0){
 			float dist = (_transform.position - cameraTransform.position).magnitude;
 			dist = Mathf.Min(maxDistance, Mathf.Max(minDistance, dist)); 
 			float k = (dist - minDistance) / (maxDistance - minDistance);

@@ -140,8 +140,7 @@ public class Shark : Target {
 		lifetime += Time.deltaTime;
 		transform.position += transform.right * dist;
 		var pos = transform.position;
-		// Vertical bobbing uses z here, following the model's axes.
-		pos.z = Mathf.Cos(lifetime) * 1.5f - 0.5f;
+		pos.y = Mathf.Cos(lifetime) * 1.5f - 0.5f;
 		transform.position = pos;
 		var n = point.position - point.next.position;
 		var d = n.magnitude;

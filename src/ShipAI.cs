@@ -174,8 +174,10 @@ using UnityEngine;
 			float a = Mathf.Atan2(current.x, current.z);
 			float num = Mathf.Atan2(target.x, target.z);
 			float num2 = num - a;
-			// The result is a heading error in radians times 2, with no wrapping. Ship clamps it
-			// to the range -1 to 1.
+			// The result is the heading error in radians, wrapped to the short way round, times
+			// 2. Ship clamps it to the range -1 to 1.
+			if (num2 > Mathf.PI) num2 -= 2f * Mathf.PI;
+			else if (num2 < -Mathf.PI) num2 += 2f * Mathf.PI;
 			return num2 * 2f;
 		}
 	

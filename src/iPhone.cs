@@ -12,8 +12,8 @@ public static class iPhone {
         if (Application.platform == RuntimePlatform.IPhonePlayer) { 
             if (Input.deviceOrientation == DeviceOrientation.LandscapeRight) { 
                 Screen.orientation = ScreenOrientation.LandscapeRight; 
-            } else if (Input.deviceOrientation == DeviceOrientation.LandscapeRight) { 
-                Screen.orientation = ScreenOrientation.LandscapeRight;  
+            } else if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft) { 
+                Screen.orientation = ScreenOrientation.LandscapeLeft;  
             } 
         } 
     } 

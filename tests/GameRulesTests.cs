@@ -29,6 +29,17 @@ namespace GameTests
             Assert.Equal(5, hold.Dec(Good.Bomb, 9));
             Assert.Equal(3, hold.Dec(Good.Rum, 3));
             Assert.Equal(new[] { 0, 15, 7, 0, 0, 0, 0, 0, 0 }, hold.items);
+            Assert.Equal(8, hold.GetFreeSpace());
+        }
+
+        [Fact]
+        public void RouteAroundAPointStepsAnEighthOfACircle()
+        {
+            Engine.Reset();
+            var centre = new Vector3(10, 0, 20);
+            var route = PathHelper.RouteAroundPoint(centre, 80);
+            for (int i = 1; i < route.Count; i++)
+                Assert.InRange(Vector3.Angle(route[i - 1] - centre, route[i] - centre), 44.9f, 45.1f);
         }
 
         [Fact]

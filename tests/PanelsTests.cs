@@ -82,7 +82,7 @@ public class PanelsTests
 		Assert.Contains("hostile", s);
 		Assert.DoesNotContain("Set sail!", s);
 		Assert.Contains("marker over Sloop(Clone) enemy life 100%", s);
-		((Cursor)UnityEngine.Object.FindObjectOfType(typeof(Cursor))).targets.First(t => t.name == "Sloop(Clone)").Damage(10, null);
+		foreach (Target t in ((Cursor)UnityEngine.Object.FindObjectOfType(typeof(Cursor))).targets.Where(t => t.name == "Sloop(Clone)").ToArray()) t.Damage(10, null);
 		Assert.Matches(@"marker over Sloop\(Clone\) enemy life [1-9][0-9]%", h.Do("wait 0.1"));
 		c.ship.Crush();
 		s = h.Do("wait 4");
@@ -236,6 +236,9 @@ public class PanelsTests
 		sailTo(h, p.x + 30, p.z, 0);
 		h.Do("wait 20");
 		Assert.True(c.ship.damage > 0);
+		// The shark swims on and bobs up and down while it does.
+		Transform shark = ((Shark)UnityEngine.Object.FindObjectOfType(typeof(Shark))).transform;
+		Assert.NotEqual(0f, shark.position.y);
 		Assert.Equal(0, Engine.errors);
 	}
 

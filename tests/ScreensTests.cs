@@ -81,6 +81,11 @@ public class ScreensTests
 		string s = h.Do("click Play");
 		Assert.Contains("button #5 Back", s);
 		Assert.Contains("button #1 Play", h.Do("click Back"));
+		// Escape held for a few frames goes back one screen, and the menu does not quit on it.
+		h.Do("click Play");
+		h.Do("hold Escape");
+		Assert.Contains("button #1 Play", h.Do("wait 0.3"));
+		Assert.False(Engine.quitRequested);
 		Assert.Equal(0, Engine.errors);
 	}
 
@@ -136,6 +141,10 @@ public class ScreensTests
 		h.Do("click #2");
 		Assert.True(Game.Music && Game.Effects);
 		Assert.Contains("button #1 Play", h.Do("click textureExit"));
+		h.Do("click Options");
+		h.Do("hold Escape");
+		Assert.Contains("button #1 Play", h.Do("wait 0.3"));
+		Assert.False(Engine.quitRequested);
 	}
 
 	[Fact]
@@ -202,7 +211,14 @@ public class ScreensTests
 		h.Do("wait 5");
 		string s = h.Do("click textureYes");
 		Assert.Contains("marker over Brig(Clone) ally life 100%", s);
-		Assert.Contains("marker toward Sloop(Clone) enemy", s);
+		// A target behind the camera and to its right gets its arrow on the right of the screen.
+		Cursor cursor = find<Cursor>();
+		Target sloop = cursor.targets.First(t => t.name == "Sloop(Clone)");
+		Transform cam = Camera.main.transform;
+		sloop.transform.position = cam.position - cam.forward * 150 + cam.right * 60;
+		Assert.Contains("marker toward Sloop(Clone) enemy", h.Do("wait 0.1"));
+		var arrows = (Transform[])typeof(Cursor).GetField("markers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cursor);
+		Assert.True(UICamera.currentCamera.WorldToViewportPoint(arrows[cursor.targets.IndexOf(sloop)].position).x > 0.5f);
 		Assert.Contains("sfx audioCannon", h.Do("touch fire"));
 		Assert.True(c.ship.FireProgress() < 0.5f);
 		SailGui hud = find<SailGui>();
@@ -245,6 +261,10 @@ public class ScreensTests
 		Assert.Equal(10, c.hold.GetCount(Good.Sugar));
 		Assert.InRange(c.moneys, 4000, 4990);
 		Assert.Contains("label $ " + c.moneys, s);
+		// Escape held in the market goes back to the port and no further.
+		h.Do("click textureMarket");
+		h.Do("hold Escape");
+		Assert.Contains("label Northport", h.Do("wait 0.3"));
 		Assert.Equal(0, Engine.errors);
 	}
 

@@ -85,6 +85,43 @@ namespace GameTests
         }
 
         [Fact]
+        public void ActivatorUpdateAllReachesEveryEntryPastDroppedOnes()
+        {
+            reset();
+            Resources.Register("Rock", Engine.Prefab("Rock"));
+            Activator activator = new GameObject("World").AddComponent<Activator>();
+            for (int i = 0; i < 3; i++)
+            {
+                var wreck = new GameObject("Wreck");
+                activator.Register(wreck);
+                Object.Destroy(wreck);
+            }
+            Engine.Step();
+            var rocks = new[] { new Activator.Entry { position = new Vector3(10, 0, 0), resourceName = "Rock", persistent = true }, new Activator.Entry { position = new Vector3(0, 0, 10), resourceName = "Rock", persistent = true } };
+            foreach (var rock in rocks) activator.entries.Enqueue(rock);
+            activator.UpdateAll();
+            Assert.All(rocks, rock => Assert.True(rock.active));
+        }
+
+        [Fact]
+        public void QuestPointerShowsAgainWhenTheCameraMovesAway()
+        {
+            reset();
+            var cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            var pointer = new GameObject("QuestPointer");
+            pointer.AddComponent<MeshRenderer>();
+            pointer.AddComponent<QuestPointer>();
+            pointer.transform.position = new Vector3(0, 0, 50);
+            Engine.Run(1);
+            Assert.False(pointer.renderer.enabled);
+            cam.transform.position = new Vector3(0, 0, -250);
+            Engine.Run(1);
+            Assert.True(pointer.renderer.enabled);
+        }
+
+        [Fact]
         public void ShipEnteringAPortTriggerReachesOnPortEnterOnce()
         {
             reset();
