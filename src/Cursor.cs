@@ -112,7 +112,6 @@ public class Cursor : MonoBehaviour
                     lifebar.gameObject.SetActiveRecursively(false);
                     
                     Vector3 p = trunkViewport(vp);
-                    vp.z = 0;
                     Vector3 w = guicamera.ViewportToWorldPoint(p);
                     Vector3 d = w - wc;
                     marker.position = w;
