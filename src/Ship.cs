@@ -231,7 +231,7 @@ using UnityEngine;
 				pos.y = Mathf.Sin(angle) * 0.05f;
 				trans.position = pos;
 				currentAngle = Mathf.Cos(angle) * 5f;
-				yield return new WaitForEndOfFrame();
+				yield return null;
 			}
 		}
 
