@@ -142,11 +142,11 @@ public class BattleQuest : Quest {
 			// seconds.
 			while(enemiesIndex < enemies.Length){
 				
-				if(!hasShips(1)){
+				if(!hasShips(World.ENEMY_GROUP)){
 					createEnemyWave(ref enemiesIndex, false);
 				}
 				
-				if(!hasShips(2)){
+				if(!hasShips(World.MY_GROUP)){
 					createAlliesWave(ref alliesIndex, false);
 				}
 				
@@ -157,7 +157,7 @@ public class BattleQuest : Quest {
 		}
 		
 		// Targets that are not ships, such as towers, must also be destroyed before completion.
-		while(hasTargets(1)){
+		while(hasTargets(World.ENEMY_GROUP)){
 			yield return new WaitForSeconds(3);
 		}
 		
@@ -175,7 +175,7 @@ public class BattleQuest : Quest {
 			if(source == null){
 				break;
 			}
-			Ship ship = CreateShip(source, peace, 1);
+			Ship ship = CreateShip(source, peace, World.ENEMY_GROUP);
 			if(beginOnEnter){
 				ship.sailColor = new Color(0.1F, 0.1F, 0.1F, 1);
 			}
@@ -188,7 +188,7 @@ public class BattleQuest : Quest {
 			if(source == null){
 				break;
 			}
-			CreateShip(source, peace, 2);
+			CreateShip(source, peace, World.MY_GROUP);
 		}
 	}
 	

@@ -21,7 +21,7 @@ public class ControllerSail : GuiControllerState {
       
 		shipTransform = ship.transform;
 		
-		ship.group = 2;
+		ship.group = World.MY_GROUP;
 		
 		ship.Moving();
 		

@@ -29,12 +29,12 @@ public class Cursor : MonoBehaviour
         lifebars = new Transform[10];
         for (int i = 0; i < 10; i++) {
             markers[i] = (Transform)Instantiate(markerSource);
-            markers[i].gameObject.layer = 31;
+            markers[i].gameObject.layer = World.GUI_LAYER;
             markers[i].parent = transform;
             markers[i].localScale = new Vector3(0.2f, 0.2f, 0.2f);
             
             lifebars[i] = (Transform)Instantiate(lifebarSource);
-            lifebars[i].gameObject.layer = 31;
+            lifebars[i].gameObject.layer = World.GUI_LAYER;
             lifebars[i].parent = transform;
         }
     }
@@ -72,7 +72,7 @@ public class Cursor : MonoBehaviour
     Material getMaterial(Target target)
     {
         // Group 2 counts as allied before the peace flag is looked at.
-        if (target.group == 2) {
+        if (target.group == World.MY_GROUP) {
             return alliesMaterial;
         }
         if (target.peace) {

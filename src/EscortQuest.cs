@@ -9,7 +9,7 @@ public class EscortQuest : Quest {
 	protected override void Start() {
 		base.Start();
 		// Spawned within 10 units of the player, which makes the player's ship required here.
-		escortTarget = CreateShip(escortSource, true, 2, 10);
+		escortTarget = CreateShip(escortSource, true, World.MY_GROUP, 10);
 		// Restores full life after CreateShip halves it; the price stays halved.
 		escortTarget.life = escortSource.life;
 		_sphere = gameObject.AddComponent<SphereCollider>();

@@ -57,7 +57,7 @@ public class GuiSail : MonoBehaviour {
       shipTransform = ship.transform;
       controller.port = null;
       forward = new Vector3(0, 3, -2);
-      ship.group = 2;
+      ship.group = World.MY_GROUP;
       ship.Moving();
       oper = CameraOperator.Get();
       StartCoroutine (updateIndicators());  

@@ -6,7 +6,7 @@ public class Missile : MonoBehaviour {
 	/// <summary>
 	/// Raycasts only hit layers 4, 8 and 9.
 	/// </summary>
-	private const int hitMask = (1 << 9) | (1 << 8) | (1 << 4);
+	private const int hitMask = (1 << World.TARGET_LAYER) | (1 << World.ISLAND_LAYER) | (1 << World.WATER_LAYER);
 	
 	public GameObject sender;
 	public float power;

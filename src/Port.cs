@@ -13,14 +13,14 @@ public class Port : MonoBehaviour {
 		useGUILayout = false;
 		// Layer 10 is also used by the quest triggers, so port detection shares their collision
 		// rules.
-		gameObject.layer = 10;
+		gameObject.layer = World.PORT_LAYER;
 		gameObject.isStatic = true;
 		
 		// A separate child holds the 60-unit trigger, so its radius matches the gizmo drawn below.
 		GameObject obj = new GameObject();
 		obj.transform.parent = transform;
 		obj.transform.localPosition = Vector3.zero;
-		obj.layer = 10;
+		obj.layer = World.PORT_LAYER;
 		SphereCollider sphere = obj.AddComponent<SphereCollider>();
 		sphere.radius = 60;
 		sphere.isTrigger = true;

@@ -9,7 +9,7 @@ public class ProtectQuest : BattleQuest {
 	
 	protected override void Start() {
 		base.Start();
-		protect = CreateShip(protectSource, true, 2);
+		protect = CreateShip(protectSource, true, World.MY_GROUP);
 		// Restores the source's life after the difficulty scaling in CreateShip.
 		protect.life = protectSource.life;
 	}

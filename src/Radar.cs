@@ -33,7 +33,7 @@ public class Radar : MonoBehaviour
 		// Only colliders on layer 9 are found, and the list is rebuilt from scratch each time, so
 		// between scans it can hold destroyed targets; every query below checks the entry before
 		// using it.
-		Collider[] colliders = Physics.OverlapSphere(myTransform.position, radius, 1 << 9);
+		Collider[] colliders = Physics.OverlapSphere(myTransform.position, radius, World.TARGET_MASK);
 		foreach(Collider col in colliders) {
 			Target target = GameObjectHelper.GetParentComponent<Target>(col);
 			if(target != me) {

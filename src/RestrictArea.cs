@@ -8,7 +8,7 @@ using UnityEngine;
 		private void Start()
 		{
 			// Layer 10 is set at runtime, so any layer chosen in the editor is replaced.
-			this.gameObject.layer = 10;
+			this.gameObject.layer = World.PORT_LAYER;
 			this.useGUILayout = false;
 		}
 	

@@ -111,7 +111,7 @@ public class SailGui : UnityEngine.MonoBehaviour
 				UnityEngine.Physics.Raycast(ray, 
 				                 out hit, 
 				                 10, 
-				                 1 << 31))
+				                 1 << World.GUI_LAYER))
 			{
 				UnityEngine.MonoBehaviour.print(hit.collider.gameObject.name);
 				UnityEngine.GameObject go = hit.collider.gameObject;

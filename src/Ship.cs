@@ -143,7 +143,7 @@ using UnityEngine;
 			if (Time.frameCount % 3 == 0)
 			{
 				this.noWay = false;
-				int mask = 256 | 512;
+				int mask = (1 << World.ISLAND_LAYER) | World.TARGET_MASK;
 				RaycastHit raycastHit;
 				if (Physics.Raycast(this._transform.position, this._transform.forward, out raycastHit, 5f, mask))
 				{
@@ -280,7 +280,7 @@ using UnityEngine;
 		{
 			// Reload is 3.5 seconds minus 0.1 per cannon level. At level 35 it reaches zero, and
 			// the progress ratios below would divide by zero.
-			return 3.5f - (float)this.levelCannon * 0.1f;
+			return FIRE_TIME - (float)this.levelCannon * 0.1f;
 		}
 		
 		public float GetSpeed()

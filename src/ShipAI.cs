@@ -291,7 +291,7 @@ using UnityEngine;
 		public void RestrictAreaEnter(Transform trans)
 		{
 			// Ships of group 2 don't react to restricted areas.
-			if (this.ship.group != 2)
+			if (this.ship.group != World.MY_GROUP)
 			{
 				this.restrictArea = trans;
 			}

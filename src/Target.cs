@@ -75,7 +75,7 @@ public class Target : MonoBehaviour {
         useGUILayout = false;
         rigidbody.constraints = RigidbodyConstraints.FreezeAll;
         _transform = transform;
-        gameObject.layer = 9;
+        gameObject.layer = World.TARGET_LAYER;
         smoke = gameObject.AddComponent<Smoke>();
         smoke.emitterSource = smokeSource;
         smoke.emission = 0;

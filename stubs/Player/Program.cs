@@ -190,7 +190,7 @@ public class Host
                 if (check != null) { buttons.Add(go); lines.Add("panel check #" + buttons.Count + " " + id + " " + (check.isChecked ? "on" : "off")); }
                 else if (clickable(go)) { buttons.Add(go); lines.Add("panel button #" + buttons.Count + " " + id); }
             }
-            var hud = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(c => c.gameObject.layer == 31 && !panel.Contains(c.gameObject)).Select(c => c.name);
+            var hud = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(c => c.gameObject.layer == World.GUI_LAYER && !panel.Contains(c.gameObject)).Select(c => c.name);
             if (hud.Any()) lines.Add("hud touch " + string.Join(" ", hud.Distinct()));
             foreach (TextMesh t in all<TextMesh>()) if (!string.IsNullOrEmpty(t.text)) lines.Add("hud text " + t.name + ": " + text(t.text));
             foreach (Bar b in all<Bar>()) lines.Add("hud bar " + b.name + " " + pct(b.progress));
