@@ -212,7 +212,7 @@ public class ControllerMap : GuiControllerState
 		Rect lineRect = new Rect (0, 130, scrolledArea.width, 2);
 		for (int i = 0; i < this.controller.hold.items.Length; i++) {
 			// Row i is read as the Good with value i, so hold.items must be in enum order.
-			Good good = (Good)(int)System.Enum.ToObject (typeof(Good), i);
+			Good good = (Good)System.Enum.ToObject (typeof(Good), i);
 			this.drawGood (good, itemRect, Hold.GetDivider (good));
 			GUI.DrawTexture (lineRect, this.textureLine);
 			itemRect.y += 120 + 24;

@@ -99,7 +99,7 @@ public class ControllerMarket : GuiControllerState
         Rect lineRect = new Rect(0, 130, scrolledArea.width, 2);
         for (int i = 0; i < this.hold.items.Length; i++)
         {
-            Good good = (Good)(int)System.Enum.ToObject(typeof(Good), i);
+            Good good = (Good)System.Enum.ToObject(typeof(Good), i);
             this.drawGood(good, itemRect, count, moneys, Hold.GetDivider(good));
             GUI.DrawTexture(lineRect, this.textureLine);
             itemRect.y += 120 + 24;
@@ -142,7 +142,7 @@ public class ControllerMarket : GuiControllerState
         for (int i = 0; i < this.hold.items.Length; i++)
         {
             Res res = new Res();
-            Good good = (Good)(int)System.Enum.ToObject(typeof(Good), i);
+            Good good = (Good)System.Enum.ToObject(typeof(Good), i);
             res.good = good;
             // Prices are fixed once on entry from charisma and ship position, so they do not
             // change during a visit.
@@ -214,8 +214,7 @@ public class ControllerMarket : GuiControllerState
         /// No limit is applied here; capacity and money are checked by the caller before it runs.
         /// </summary>
         public void Buy(int acount) {
-            int newDelta = this.delta + acount;
-            this.delta = newDelta;
+            this.delta += acount;
         }
     }
 }

@@ -38,8 +38,7 @@ public class ControllerSail : GuiControllerState {
     }
 	
     private void ShipHited() {
-        var m = UnityEngine.Random.onUnitSphere;
-        oper.bounce = m;
+        oper.bounce = UnityEngine.Random.onUnitSphere;
     }
 	
     private void ShipFired(Vector3 point) {

@@ -53,8 +53,7 @@ public class ControllerShipyard : GuiControllerState {
         var a = 0.3f * Mathf.Pow(0.92f, controller.GetSkill(Skills.Repair));
 
         // Cost grows with the damaged share of the ship's value; e.g. 0.3 * 50/100 * 1000 = 150.
-        var RepairMoney = Mathf.RoundToInt(a * ship.damage / ship.life * ship.price);
-		return RepairMoney;
+        return Mathf.RoundToInt(a * ship.damage / ship.life * ship.price);
 	}
 	
     void repairQuestion() {

@@ -73,8 +73,7 @@ public class GuiMarketItem : MonoBehaviour
     /// </summary>
     private void Buy(int acount)
     {
-        int newDelta = delta + acount;
-        delta = newDelta;
+        delta += acount;
         market.UpdateItems();
     }
 

@@ -229,7 +229,7 @@ public class GuiSail : MonoBehaviour {
   IEnumerator updateIndicators () {
     while(true) {
       lifeBar.progress = ship.GetLifeProgress();     
-      cargoBar.progress = 1.0F * hold.fullness;
+      cargoBar.progress = hold.fullness;
       pointsBar.progress = controller.pointsProgress;
       fireSector.progress = ship.FireProgress();
       additionFireSector.progress = ship.AdditionalFireProgress(); 

@@ -103,7 +103,7 @@ public class SailGui : UnityEngine.MonoBehaviour
 		
 		foreach (UnityEngine.Touch touch in UnityEngine.Input.touches)
 		{
-			UnityEngine.Ray ray = guiCamera.ScreenPointToRay((UnityEngine.Vector3)touch.position);
+			UnityEngine.Ray ray = guiCamera.ScreenPointToRay(touch.position);
 			
 			UnityEngine.RaycastHit hit;
 			
@@ -195,7 +195,7 @@ public class SailGui : UnityEngine.MonoBehaviour
 		
 		lifeBar.progress = ship.GetLifeProgress();
 		fireSector.progress = ship.FireProgress();
-		cargoBar.progress = 1f * hold.fullness;
+		cargoBar.progress = hold.fullness;
 		pointsBar.progress = sail.controller.pointsProgress;
 		additionFireSector.progress = ship.AdditionalFireProgress();
 		

@@ -230,8 +230,7 @@ public class Shark : Target {
 	float calculateTurnSpeed(Vector3 current, Vector3 target) {
 		var a = Mathf.Atan2(current.x, current.z);
 		var t = Mathf.Atan2(target.x, target.z);
-		var p = t - a;
-		return p;
+		return t - a;
 	}
 
 	IEnumerator fightTask() {

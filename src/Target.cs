@@ -27,8 +27,7 @@ public class Target : MonoBehaviour {
     /// </summary>
     public static int GetTargetPoints(Target target)
     {
-        int value = (int)(target.life/8);
-        return value;
+        return (int)(target.life/8);
     }
 
     public Transform GetTransform()

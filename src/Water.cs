@@ -16,7 +16,7 @@ public class Water : MonoBehaviour {
     {
         useGUILayout = false;
 
-        MeshFilter filter = GetComponent<MeshFilter>() as MeshFilter;
+        MeshFilter filter = GetComponent<MeshFilter>();
 
         Bounds bs = filter.mesh.bounds;
 
