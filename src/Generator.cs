@@ -111,9 +111,9 @@ public class Generator : MonoBehaviour {
 
     public void CreateCaravan(Transform trans, int count, bool inside)
     {
-        // Peaceful four times in five. radius holds an angle in radians.
+        // Peaceful four times in five.
         bool peace = UnityEngine.Random.Range(0, 5) != 2;
-        float radius = UnityEngine.Random.Range(0, Mathf.PI * 2);
+        float angle = UnityEngine.Random.Range(0, Mathf.PI * 2);
         float line = RADIUS;
 
         // Inside caravans start 100 to 300 units out. The others start exactly on the 300 circle.
@@ -121,7 +121,7 @@ public class Generator : MonoBehaviour {
         {
             line = UnityEngine.Random.Range(ROUTE_MIN_LINE, RADIUS);
         }
-        Vector3 localPos = new Vector3(Mathf.Cos(radius), 0, Mathf.Sin(radius)) * line;
+        Vector3 localPos = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle)) * line;
         Vector3 pos = trans.TransformPoint(localPos);
         float shipLevel = controller.ship.CalculateLevel();
         // A fisher spawns if the player is weaker than the weakest ship, and otherwise one time in

@@ -55,11 +55,10 @@ using UnityEngine;
 			set
 			{
 				this._sailColor = value;
-				Renderer[] componentsInChildren = base.GetComponentsInChildren<Renderer>();
-				Renderer[] array = componentsInChildren;
-				for (int i = 0; i < array.Length; i++)
+				Renderer[] renderers = base.GetComponentsInChildren<Renderer>();
+				for (int i = 0; i < renderers.Length; i++)
 				{
-					Renderer renderer = array[i];
+					Renderer renderer = renderers[i];
 					// Only child renderers tagged MainRenderer are recoloured. Reading material
 					// makes a per-renderer instance.
 					if (renderer.gameObject.tag == "MainRenderer")
@@ -99,8 +98,8 @@ using UnityEngine;
 			RenderedListener.Add(this.modelTransform, this, "MainRenderer");
 			if (this.mirrorTransform == null)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.model);
-				this.mirrorTransform = gameObject.transform;
+				GameObject mirror = (GameObject)UnityEngine.Object.Instantiate(this.model);
+				this.mirrorTransform = mirror.transform;
 			}
 			this.mirrorTransform.parent = this.modelTransform.parent;
 			this.mirrorTransform.localPosition = this.modelTransform.localPosition;
@@ -154,30 +153,30 @@ using UnityEngine;
 					}
 				}
 			}
-			int num = 1;
+			int agility = 1;
 			if (this.controller)
 			{
-				num = this.controller.GetSkill(Skills.Agility);
+				agility = this.controller.GetSkill(Skills.Agility);
 			}
 			// Turn rate scale: base 0.7, plus 0.025 per sail level, plus 0.02 per agility point.
 			// For example, sail 4 and agility 5 give 0.9 times turnCurrentSpeed.
-			float num2 = (0.7f + (float)this.levelSail * 0.025f + (float)num * 0.02f) * this.turnCurrentSpeed;
+			float turnRate = (0.7f + (float)this.levelSail * 0.025f + (float)agility * 0.02f) * this.turnCurrentSpeed;
 			if (this.isVisible)
 			{
-				Vector3 b = this._transform.forward * (this.currentSpeed * deltaTime);
-				Vector3 position = this._transform.position + b;
+				Vector3 step = this._transform.forward * (this.currentSpeed * deltaTime);
+				Vector3 position = this._transform.position + step;
 				position.y = 0f;
 				this._transform.position = position;
-				this._transform.RotateAroundLocal(Vector3.up, num2 * Game.realDeltaTime);
+				this._transform.RotateAroundLocal(Vector3.up, turnRate * Game.realDeltaTime);
 				this.trail.UpdateTrail(Time.deltaTime, this.isVisible);
 			}
 			else if ((Time.frameCount - this.startFrame) % 8 == 0)
 			{
-				Vector3 b2 = this._transform.forward * (this.currentSpeed * deltaTime * 8f);
-				Vector3 position2 = this._transform.position + b2;
-				position2.y = 0f;
-				this._transform.position = position2;
-				this._transform.RotateAroundLocal(Vector3.up, num2 * Game.realDeltaTime * 8f);
+				Vector3 step = this._transform.forward * (this.currentSpeed * deltaTime * 8f);
+				Vector3 position = this._transform.position + step;
+				position.y = 0f;
+				this._transform.position = position;
+				this._transform.RotateAroundLocal(Vector3.up, turnRate * Game.realDeltaTime * 8f);
 				this.trail.UpdateTrail(Game.realDeltaTime * 8f, this.isVisible);
 			}
 			if (this.isVisible)
@@ -237,11 +236,11 @@ using UnityEngine;
 
 		public float CalculateLevel()
 		{
-			float num = 0f;
-			num += 1f * (float)this.life / 800f;
-			num += (this.speed - 1.4f) / 1.0000001f;
-			num += (float)this.cannonCount / 6f * (this.cannonDamage / 25f);
-			return num / 3f;
+			float level = 0f;
+			level += 1f * this.life / 800f;
+			level += (this.speed - 1.4f) / 1.0000001f;
+			level += (float)this.cannonCount / 6f * (this.cannonDamage / 25f);
+			return level / 3f;
 		}
 
 		public bool CanFire()
@@ -262,18 +261,18 @@ using UnityEngine;
 	
 		public float GetBallDamage()
 		{
-			float num = this.cannonDamage + (float)this.levelCannon;
+			float ballDamage = this.cannonDamage + (float)this.levelCannon;
 			if (this.controller)
 			{
-				int num2 = this.controller.GetSkill(Skills.CritRate);
+				int critRate = this.controller.GetSkill(Skills.CritRate);
 				// Each CritRate point adds a 1 in 60 chance of a 2.5x hit. At 60 points, every
 				// shot is critical.
-				if (UnityEngine.Random.Range(0, 60) < num2)
+				if (UnityEngine.Random.Range(0, 60) < critRate)
 				{
-					num *= 2.5f;
+					ballDamage *= 2.5f;
 				}
 			}
-			return num;
+			return ballDamage;
 		}
 	
 		public float GetCannonTime()
@@ -289,19 +288,19 @@ using UnityEngine;
 			{
 				return 0f;
 			}
-			float num = 1f;
+			float peaceFactor = 1f;
 			if (this.peace)
 			{
-				num = 0.5f;
+				peaceFactor = 0.5f;
 			}
-			int num2 = 1;
+			int sailing = 1;
 			if (this.controller)
 			{
-				num2 = this.controller.GetSkill(Skills.Sailing);
+				sailing = this.controller.GetSkill(Skills.Sailing);
 			}
 			// Peaceful ships sail at half speed. Each sail level and each sailing point adds
 			// 0.025, and the total is scaled by World.timeScale.
-			return num * (this.speed + (float)this.levelSail * 0.025f + (float)num2 * 0.025f) * World.timeScale;
+			return peaceFactor * (this.speed + (float)this.levelSail * 0.025f + (float)sailing * 0.025f) * World.timeScale;
 		}
 		
 		public void Moving()
@@ -338,18 +337,18 @@ using UnityEngine;
 		
 		public float FireProgress()
 		{
-			float num = Mathf.Max(this.fireTime, 0f);
+			float timeLeft = Mathf.Max(this.fireTime, 0f);
 			float cannonTime = this.GetCannonTime();
 			// Progress goes from 0 right after a shot to 1 when ready. For example, a 3.5 s reload
 			// with 1.75 s left gives 0.5.
-			return (cannonTime - num) / cannonTime;
+			return (cannonTime - timeLeft) / cannonTime;
 		}
 		
 		public float AdditionalFireProgress()
 		{
-			float num = Mathf.Max(this.additionFireTime, 0f);
-			float num2 = this.GetCannonTime() * 2f;
-			return (num2 - num) / num2;
+			float timeLeft = Mathf.Max(this.additionFireTime, 0f);
+			float additionalTime = this.GetCannonTime() * 2f;
+			return (additionalTime - timeLeft) / additionalTime;
 		}
 		
 		private float getCannonFault()
@@ -370,18 +369,18 @@ using UnityEngine;
 				this.fireTime = this.GetCannonTime();
 				World sharedWorld = World.sharedWorld;
 				Vector3 forward = this._transform.forward;
-				Vector3 b = forward * this.cannonStep;
+				Vector3 step = forward * this.cannonStep;
 				// Shots start at the bow end of the gun row and step back by cannonStep for each
 				// shot.
-				Vector3 a = this._transform.position + this.cannonCenter + b * this.cannonCount * 0.5f;
+				Vector3 cannonPosition = this._transform.position + this.cannonCenter + step * this.cannonCount * 0.5f;
 				for (int i = 0; i < shootCount; i++)
 				{
 					Vector2 insideUnitCircle = UnityEngine.Random.insideUnitCircle;
 					insideUnitCircle *= this.getCannonFault();
 					Vector3 targetPoint = point + new Vector3(insideUnitCircle.x, 0f, insideUnitCircle.y);
 					// Damage is rolled again for each ball, so crits apply per shot.
-					sharedWorld.Fire(a, targetPoint, this.GetBallSpeed(), this.GetBallDamage(), base.gameObject, missileSource);
-					a -= b;
+					sharedWorld.Fire(cannonPosition, targetPoint, this.GetBallSpeed(), this.GetBallDamage(), base.gameObject, missileSource);
+					cannonPosition -= step;
 				}
 				if (this.controller)
 				{
@@ -460,11 +459,11 @@ using UnityEngine;
 			}
 			if (sender)
 			{
-				Target parentComponent = GameObjectHelper.GetParentComponent<Target>(sender);
+				Target shooter = GameObjectHelper.GetParentComponent<Target>(sender);
 				// Only hits from another group switch our target to the shooter.
-				if (parentComponent && parentComponent.group != this.group)
+				if (shooter && shooter.group != this.group)
 				{
-					this.target = parentComponent;
+					this.target = shooter;
 				}
 			}
 			base.Hit(trans, power, sender);

@@ -171,14 +171,14 @@ using UnityEngine;
 	
 		private float calculateTurnSpeed(Vector3 current, Vector3 target)
 		{
-			float a = Mathf.Atan2(current.x, current.z);
-			float num = Mathf.Atan2(target.x, target.z);
-			float num2 = num - a;
+			float heading = Mathf.Atan2(current.x, current.z);
+			float targetHeading = Mathf.Atan2(target.x, target.z);
+			float error = targetHeading - heading;
 			// The result is the heading error in radians, wrapped to the short way round, times
 			// 2. Ship clamps it to the range -1 to 1.
-			if (num2 > Mathf.PI) num2 -= 2f * Mathf.PI;
-			else if (num2 < -Mathf.PI) num2 += 2f * Mathf.PI;
-			return num2 * 2f;
+			if (error > Mathf.PI) error -= 2f * Mathf.PI;
+			else if (error < -Mathf.PI) error += 2f * Mathf.PI;
+			return error * 2f;
 		}
 	
 		private IEnumerator fightTask()

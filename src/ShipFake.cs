@@ -27,8 +27,8 @@ using UnityEngine;
 			this.modelTransform.localPosition = Vector3.zero;
 			this.modelTransform.localRotation = Quaternion.identity;
 			RenderedListener.Add(this.modelTransform, this, null);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.model);
-			this.mirrorTransform = gameObject.transform;
+			GameObject mirror = (GameObject)UnityEngine.Object.Instantiate(this.model);
+			this.mirrorTransform = mirror.transform;
 			this.mirrorTransform.parent = this.modelTransform.parent;
 			this.mirrorTransform.position = this.modelTransform.position;
 			// The copy is flipped on Y to act as the reflection. Its position is mirrored each
@@ -43,16 +43,16 @@ using UnityEngine;
 			{
 				// This bobs at half the rate of a stopped Ship, with the phase shifted by x so
 				// nearby decoys don't move in sync.
-				float num = (Time.timeSinceLevelLoad + this.myTransform.position.x) * 0.5f;
+				float angle = (Time.timeSinceLevelLoad + this.myTransform.position.x) * 0.5f;
 				Vector3 position = this.myTransform.position;
-				position.y = Mathf.Sin(num) * 0.05f;
+				position.y = Mathf.Sin(angle) * 0.05f;
 				this.myTransform.position = position;
-				float y = Mathf.Cos(num) * 5f;
-				Quaternion quaternion = Quaternion.AngleAxis(y, Vector3.forward);
+				float roll = Mathf.Cos(angle) * 5f;
+				Quaternion quaternion = Quaternion.AngleAxis(roll, Vector3.forward);
 				this.modelTransform.localRotation = quaternion;
-				Vector3 position2 = this.modelTransform.position;
-				position2.y = -position2.y;
-				this.mirrorTransform.position = position2;
+				Vector3 mirrorPosition = this.modelTransform.position;
+				mirrorPosition.y = -mirrorPosition.y;
+				this.mirrorTransform.position = mirrorPosition;
 				quaternion.z = -quaternion.z;
 				this.mirrorTransform.localRotation = quaternion;
 			}
